@@ -1,0 +1,3 @@
+namespace Common.BaseSession {
+    public delegate void BaseObjectArrive(Common.BaseObject.TBaseObject Object);
+}

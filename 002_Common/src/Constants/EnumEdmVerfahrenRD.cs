@@ -1,0 +1,105 @@
+namespace Common.Constants
+{
+    /// <summary>
+    /// Long for the 13-digit identifiers; R13, D14 and D15 sit after D13 in the list, and sub-codes
+    /// like R5_05 are not in value order.
+    /// </summary>
+    public enum EnumEdmVerfahrenRD : long
+    {
+        //Rückgewinnung
+        R1 = 9008390008003,
+        R2 = 9008390008010,
+        R3 = 9008390008027,
+        R4 = 9008390008133,
+        R5 = 9008390008195,
+        R6 = 9008390008270,
+        R7 = 9008390008287,
+        R8 = 9008390008294,
+        R9 = 9008390008300,
+        R10 = 9008390008317,
+        R11 = 9008390008355,
+        R12 = 9008390008362,
+        //Beseitigung
+        D1 = 9008390008393,
+        D2 = 9008390008409,
+        D3 = 9008390008416,
+        D4 = 9008390008423,
+        D5 = 9008390008430,
+        D6 = 9008390008447,
+        D7 = 9008390008454,
+        D8 = 9008390008461,
+        D9 = 9008390008478,
+        D10 = 9008390008515,
+        D11 = 9008390008522,
+        D12 = 9008390008539,
+        D13 = 9008390008546,
+        R13 = 9008390009635,
+        D14 = 9008390009642,
+        D15 = 9008390009659,
+        P1 = 9008390100257,
+        //Spezifische Weiterbehandlungsverfahren / Obergruppe Nr. 3: Kunststoffe
+        R3_09 = 9008390109731,
+        R3_10 = 9008390109748,
+        R3_11 = 9008390109755,
+        R3_12 = 9008390109762,
+        R3_13 = 9008390109779,
+        R3_14 = 9008390109786,
+        R3_15 = 9008390109793,
+        R3_17 = 9008390109809,
+        R3_18 = 9008390109816,
+        R3_19 = 9008390109823,
+        //Spezifische Weiterbehandlungsverfahren / Obergruppe Nr. 4: Bau- und Abbruchabfälle
+        R4_02 = 9008390109830,
+        R4_04 = 9008390109847,
+        R4_05 = 9008390109854,
+        R4_06 = 9008390109861,
+        R4_07 = 9008390109878,
+        //Spezifische Weiterbehandlungsverfahren / Obergruppe Nr. 5: Mineralische Abfälle
+        R5_04 = 9008390109885,
+        R5_06 = 9008390109892,
+        R5_07 = 9008390109908,
+        R5_12 = 9008390109915,
+        R5_08 = 9008390109922,
+        R5_10 = 9008390109939,
+        R5_13 = 9008390109946,
+        //Spezifische Weiterbehandlungsverfahren / Untergruppe 10: Klärschlamm
+        R10_01 = 9008390109953,
+        R10_02 = 9008390109960,
+        R5_05 = 9008390109977,
+        R10_03 = 9008390109984,
+        //Spezifische Weiterbehandlungsverfahren / Obergruppe 12: Sortierung, Sammlung, Mischung, Umpackung
+        R12_01 = 9008390109991,
+        R12_02 = 9008390110003,
+        R12_03 = 9008390110010,
+        R12_04 = 9008390110027,
+        R12_05 = 9008390110034,
+        //Spezifische Beseitigungsverfahren / Obergruppe 9: Chemisch-physikalische Behandlung
+        D9_01 = 9008390110041,
+        D9_02 = 9008390110058,
+        D9_03 = 9008390110065,
+        D9_04 = 9008390110072,
+        D9_05 = 9008390110089,
+        //Spezifische Beseitigungsverfahren / Obergruppe 13: Sortierung, Sammlung, Mischung, Umpackung
+        D13_01 = 9008390110096,
+        D14_01 = 9008390110102,
+        D13_02 = 9008390110119,
+        D13_03 = 9008390110126,
+        //Weitere spezifische Verwertungsverfahren
+        R3_01 = 9008390110133,
+        R3_02 = 9008390110317,
+        R3_03 = 9008390110324,
+        R3_04 = 9008390110331,
+        R3_05 = 9008390110348,
+        R3_06 = 9008390110355,
+        R3_07 = 9008390110362,
+        R3_08 = 9008390110379,
+        R3_16 = 9008390110386,
+        R4_01 = 9008390110393,
+        R4_03 = 9008390110409,
+        R5_01 = 9008390110416,
+        R5_02 = 9008390110423,
+        R5_03 = 9008390110430,
+        R5_09 = 9008390110447,
+        R5_11 = 9008390110454,
+    }
+}

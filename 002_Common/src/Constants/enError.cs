@@ -1,0 +1,15 @@
+namespace Common.Constants
+{
+  #region Enumerationen
+
+  #region enError
+  public enum enError
+  {
+    ErrOk,
+    ErrSQLRead,
+    ErrSQLWrite,
+    ErrSQLLock
+  } 
+  #endregion
+  #endregion
+}

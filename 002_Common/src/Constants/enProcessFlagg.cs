@@ -1,0 +1,13 @@
+namespace Common.Constants
+{
+  #region Enumerationen
+  #region enProcessFlagg
+  public enum enProcessFlagg
+  {
+    None,
+    Process,
+    SubProcess
+  }
+  #endregion
+  #endregion
+}

@@ -1,0 +1,17 @@
+namespace Common.Constants
+{
+  #region Enumerationen
+  #region enSyncFlagg
+  public enum enSyncFlagg
+  {
+    None,
+    Change,
+    Delete,
+    Add,
+    CleanUp,
+    CleanUpAndInsert,
+    SubChange
+  }
+  #endregion
+  #endregion
+}

@@ -1,0 +1,8 @@
+namespace Common.Supervisor.Constants
+{
+  public enum EnumAusweisBildtyp
+  {
+    AusweisVorne = 0,
+    Ausweishinten = 1
+  }
+}

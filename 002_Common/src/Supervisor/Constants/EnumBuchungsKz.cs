@@ -1,0 +1,8 @@
+namespace Common.Supervisor.Constants
+{
+  public enum EnumBuchungsKz
+  {
+    Debitor = 0,
+    Kreditor = 1
+  }
+}

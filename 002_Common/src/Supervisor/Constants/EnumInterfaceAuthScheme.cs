@@ -1,0 +1,8 @@
+namespace Common.Supervisor.Constants
+{
+    public enum EnumInterfaceAuthScheme
+    {
+        None = 0,
+        XCsrf = 1,
+    }
+}

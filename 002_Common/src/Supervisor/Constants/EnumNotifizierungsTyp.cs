@@ -1,0 +1,8 @@
+namespace Common.Supervisor.Constants
+{
+  public enum EnumNotifizierungsTyp
+  {
+    Gelb = 0,
+    Gruen = 1
+  }
+}

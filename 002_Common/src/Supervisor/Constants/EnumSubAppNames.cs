@@ -1,0 +1,8 @@
+namespace Common.Supervisor.Constants
+{
+  public enum EnumSubAppNames
+  {
+    NotDefined = 0,
+    Yard = 1
+  }
+}
