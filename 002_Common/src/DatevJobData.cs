@@ -1,5 +1,4 @@
 using DavidHelperUtil;
-using DavidHelperUtil.Extension;
 
 namespace Common
 {

@@ -1,5 +1,4 @@
 using DavidHelperUtil;
-using DavidHelperUtil.Extension;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

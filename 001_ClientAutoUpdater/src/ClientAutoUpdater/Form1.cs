@@ -139,8 +139,8 @@ namespace ClientAutoUpdater
                         IsReady = true;
                     else
                         ErrorText = Translator.Translate(ServerIsOfflineServer
-                            ? "Bei dem ausgewähltem david.net Server handelt es sich um ein Offline-System."
-                            : "Bei dem ausgewähltem david.net Server handelt es sich nicht um ein Offline-System.");
+                            ? "Bei dem ausgewähltem ixmelix.net Server handelt es sich um ein Offline-System."
+                            : "Bei dem ausgewähltem ixmelix.net Server handelt es sich nicht um ein Offline-System.");
                 }
                 else
                     ErrorText = Translator.Translate("Der Server konnte nicht kontaktiert werden. Bitte überprüfen Sie ihre Eingaben.");
@@ -636,7 +636,7 @@ namespace ClientAutoUpdater
             lExplanation.Name = "lExplanation";
             lExplanation.Size = new Size(673, 20);
             lExplanation.TabIndex = 14;
-            lExplanation.Text = "Wählen Sie bitte für die Installation des david.net Clients das jeweilige System aus.";
+            lExplanation.Text = "Wählen Sie bitte für die Installation des ixmelix.net Clients das jeweilige System aus.";
             //
             // FormSettingsDirectory
             //

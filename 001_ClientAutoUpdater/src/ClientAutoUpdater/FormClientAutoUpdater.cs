@@ -1382,6 +1382,7 @@ namespace ClientAutoUpdater
             var updateAvailable = false;
 
             this.Config.ClearServerVersionCache();
+            this.Config.CurrentVersion = this.GetClientVersion();
 
             string serverV = this.Config.ServerVersion;
 
@@ -1580,8 +1581,7 @@ namespace ClientAutoUpdater
                 Log(Ex, @"Exception: {0}");
                 this.Error = @"Die Konfiguration wurde nicht erfolgreich abgeschlossen.";
                 this.ErrorIsSoft = true;
-                this.CurrentStage = EnumUpdateStage.Undefined;
-                this.Close();
+                this.CurrentStage = EnumUpdateStage.Fail;
             }
         }
 

@@ -8,12 +8,10 @@ namespace Common.BaseObject
     using System.Collections.Generic;
     using System.Linq;
     using AltSerialize;
-    using DavidUtil.UniTransport;
     using DavidHelperUtil;
     using Common.Constants;
     using DavidDiagnostics.DavidTrace;
     using Common.Supervisor.BaseDataset;
-    using DavidUtil.DavidTransport;
 
     #region Dataset
 

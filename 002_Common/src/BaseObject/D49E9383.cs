@@ -1,6 +1,6 @@
 using AltSerialize;
 using Common.Constants;
-using IxmelixDiagnostics.IxmelixTrace;
+using DavidDiagnostics.DavidTrace;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,7 +101,7 @@ namespace Common.BaseObject {
             if (transObject == null) {
                 return null;
             }
-            if (transObject.SyncFlagg == enSyncFlagg.Nosync) {
+            if (transObject.SyncFlagg == enSyncFlagg.None) {
                 return null;
             }
             foreach (TBaseObject Object in this) {
@@ -137,7 +137,7 @@ namespace Common.BaseObject {
             int size = 0;
             foreach (TBaseObject Object in this) {
                 if (Object != null) {
-                    if (Object.OutgoingSyncFlagg != enSyncFlagg.Nosync) {
+                    if (Object.OutgoingSyncFlagg != enSyncFlagg.None) {
                         if (Object.Location == enLocation.Both || Object.Location == enLocation.Remote) {
                             size++;
                         }
@@ -151,7 +151,7 @@ namespace Common.BaseObject {
             size = 0;
             foreach (TBaseObject Object in this) {
                 if (Object != null) {
-                    if (Object.OutgoingSyncFlagg != enSyncFlagg.Nosync) {
+                    if (Object.OutgoingSyncFlagg != enSyncFlagg.None) {
                         if (Object.Location == enLocation.Both || Object.Location == enLocation.Remote) {
                             if (Object.OutgoingSyncFlagg == enSyncFlagg.Delete) {
                                 if (!terminated.Contains(Object)) {
@@ -339,7 +339,7 @@ namespace Common.BaseObject {
             return Document;
         }
         public bool DokTransportCheck(TBaseDocument dok) {
-            bool transportCheck1 = dok.OutgoingSyncFlagg != enSyncFlagg.Nosync && (dok.Location == enLocation.Both || dok.Location == enLocation.Remote);
+            bool transportCheck1 = dok.OutgoingSyncFlagg != enSyncFlagg.None && (dok.Location == enLocation.Both || dok.Location == enLocation.Remote);
             bool transportCheck2 = true;
             return transportCheck1 && transportCheck2;
         }
@@ -367,7 +367,7 @@ namespace Common.BaseObject {
             if (transDok == null) {
                 return null;
             }
-            if (transDok.SyncFlagg == enSyncFlagg.Nosync) {
+            if (transDok.SyncFlagg == enSyncFlagg.None) {
                 return null;
             }
             foreach (TBaseDocument Dok in this) {

@@ -33,7 +33,7 @@ namespace Common.BaseObject
 		public enSyncFlagg LastIncommingSyncFlagg =  enSyncFlagg.None;		
 		public bool NewCreated = false;
 		public bool Arrive = false;
-		public enLocation Location =  enLocation.Null;
+		public enLocation Location =  enLocation.None;
 		public long FPrimaryKey = 0;
 
         /// <summary>

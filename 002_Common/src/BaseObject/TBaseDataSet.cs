@@ -36,7 +36,7 @@ namespace Common.BaseObject
 
         public ArrayList CountCondition;
 
-        public enLocation Location = enLocation.Null;
+        public enLocation Location = enLocation.None;
 
         public TBaseDataRow FindRow(DataRow row)
         {

@@ -1,4 +1,3 @@
-using Common.BaseObject.BaseObjects;
 using Common.Constants;
 
 namespace Common.BaseObject {

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using IxmelixHelperUtil;
+using DavidHelperUtil;
 
 
 namespace Common.BaseObject {

@@ -1,4 +1,3 @@
-using Common.BaseObject.BaseObjects;
 using Common.Constants;
 using System.Collections.Generic;
 using System.Linq;

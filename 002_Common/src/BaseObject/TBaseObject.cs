@@ -659,7 +659,7 @@ namespace Common.BaseObject
                 {
                     this.OnProcessArrivedObject();
                 }
-                foreach (var objectCommand in this.ObjectCommandList)
+                foreach (TBaseObjectCommand objectCommand in this.ObjectCommandList)
                 {
                     this.OnProcessObjectCommand(objectCommand);
                 }

@@ -105,9 +105,9 @@ namespace Common.BaseSession
 		public String MandantList = String.Empty;
 		public String EanvSystem = String.Empty;
 		public String ServerVersion { get; set; }
-		public enLoginResult LoginResult = enLoginResult.NotSet;
+		public enLoginResult LoginResult = enLoginResult.None;
 		public String LoginResultMessage = String.Empty;
-		public enAuthState AuthState = enAuthState.Init;
+		public enAuthState AuthState = enAuthState.None;
 		public EnSessionType SessionType = EnSessionType.Undefined;
 		public String DMSSystem = String.Empty;
 		public String DMSUrl = String.Empty;

@@ -3,7 +3,6 @@ using Common.BaseSupervisor;
 using Common.Constants;
 using System;
 using System.Collections.Generic;
-using DavidUtil.Extension;
 using Common.Supervisor.Constants;
 
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Common.Helfer;
-using Common.Enums;
 
 namespace Common.Constants
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Common.Helfer;
-using Common.Enums;
 using System.Drawing;
 
 namespace Common.Constants

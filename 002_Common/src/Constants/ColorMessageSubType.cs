@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Common.Helfer;
-using Common.Enums;
 
 namespace Common.Constants
 {

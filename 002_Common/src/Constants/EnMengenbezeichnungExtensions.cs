@@ -1,4 +1,4 @@
-using IxmelixUtil.Enums;
+using DavidUtil.Enums;
 
 namespace Common.Constants
 {

@@ -6,7 +6,8 @@ namespace Common.Constants
   {
     None,
     Process,
-    SubProcess
+    SubProcess,
+    ManualProcess
   }
   #endregion
   #endregion

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 
 using CommonFramework.Kamera;
 
-using IxmelixDiagnostics.IxmelixTrace;
+using DavidDiagnostics.DavidTrace;
 
 namespace CommonFramework.Kennzeichenerkennung
 {

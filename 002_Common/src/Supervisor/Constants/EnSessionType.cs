@@ -21,6 +21,10 @@ namespace Common.Supervisor.Constants
     /// Separate from App (7) so that licensed use is a distinct stored value.
     /// </summary>
     AppMitLizenz = 12, // Lizenz für die HOF-App aktivieren
-    Api = 13
+    Api = 13,
+    /// <summary>
+    /// Noch nicht angemeldet; wird nie gespeichert und passt in das Byte der Übertragung.
+    /// </summary>
+    Undefined = 255
   }
 }

@@ -52,6 +52,10 @@ namespace CommonFramework.Kamera.Output
                 _drNew["ParamBin"] = stream.ToArray();
             }
 
+            // A bound table's TableNewRow handler has added the row already. With the table's
+            // events off the row is still detached, and AcceptChanges would throw.
+            if (_drNew.RowState == DataRowState.Detached)
+                _tableWgParam.Rows.Add(_drNew);
             _drNew.AcceptChanges();
             _tableWgParam.AcceptChanges();
         }

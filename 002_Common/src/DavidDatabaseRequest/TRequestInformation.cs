@@ -1,0 +1,9 @@
+namespace DavidDatabaseRequest
+{
+    /// <summary>
+    /// Angaben zur Datenbankanfrage einer Sitzung.
+    /// </summary>
+    public class TRequestInformation
+    {
+    }
+}
