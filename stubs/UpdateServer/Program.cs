@@ -6,7 +6,7 @@
 // - the download folder Download/Packages/ under the same root (every other GET is a file there).
 // The packages it holds are the *.zip files in <root>/Download/Packages (stubs/make-packages.sh
 // builds them); its own settings are the appSettings of UpdateServer.exe.config.
-// Listens on 127.0.0.1 only. Start: mono UpdateServer.exe <root> [port, default 8086]
+// Listens on 127.0.0.1 only. Start: mono UpdateServer.exe <root> [port, default 18080]
 using System;
 using System.Configuration;
 using System.IO;
@@ -31,7 +31,7 @@ namespace UpdateServer
         private static void Main(string[] args)
         {
             Root = Path.GetFullPath(args.Length > 0 ? args[0] : ".");
-            string Port = args.Length > 1 ? args[1] : "8086";
+            string Port = args.Length > 1 ? args[1] : "18080";
 
             var Listener = new HttpListener();
             Listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -158,13 +158,23 @@ namespace UpdateServer
             string FilePath = Path.GetFullPath(Path.Combine(Root, Uri.UnescapeDataString(Context.Request.Url.AbsolutePath).TrimStart('/')));
             Console.WriteLine("GET {0}", Context.Request.Url.AbsolutePath);
 
-            if (!FilePath.StartsWith(Root) || !File.Exists(FilePath))
+            FileStream File = null;
+            try
+            {
+                if (FilePath.StartsWith(Root))
+                    File = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+            }
+            catch (IOException)
+            {
+            }
+
+            if (File == null)
             {
                 Context.Response.StatusCode = 404;
                 return;
             }
 
-            using (var File = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+            using (File)
             {
                 Context.Response.ContentType = "application/octet-stream";
                 Context.Response.ContentLength64 = File.Length;

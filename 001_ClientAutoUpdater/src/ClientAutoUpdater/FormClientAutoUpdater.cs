@@ -1,4 +1,3 @@
-using Ixmelix.IxmelixBaseDLL;
 using Ionic.Zip;
 using System;
 using System.Collections.Concurrent;
@@ -2122,6 +2121,9 @@ namespace ClientAutoUpdater
 
         private IEnumerable<FileInfo> GetShortcuts(Environment.SpecialFolder SearchFolder, bool OnlyLegacyShortcuts = false, bool AllowLegacyShortcuts = false)
         {
+            // Unter Mono ist der öffentliche Desktop (CommonDesktopDirectory) leer: dort liegt keine Verknüpfung.
+            if (string.IsNullOrEmpty(Environment.GetFolderPath(SearchFolder)))
+                return Enumerable.Empty<FileInfo>();
             DirectoryInfo SearchDir = new DirectoryInfo(Environment.GetFolderPath(SearchFolder));
             return GetShortcuts(SearchDir, OnlyLegacyShortcuts, AllowLegacyShortcuts);
         }

@@ -303,6 +303,11 @@ namespace Common.BaseObject
                 if (transRel.RelationName == rel.RelationName)
                 {
                     rel.Unpack(transRel);
+                    // Unpack builds a new DataRelation; the one the DataSet already holds stays in use.
+                    if (DataRelations.Contains(rel.RelationName))
+                        rel.Relation = DataRelations[rel.RelationName];
+                    else
+                        DataRelations.Add(rel.Relation);
                     return rel;
                 }
             }
@@ -312,8 +317,8 @@ namespace Common.BaseObject
             this.OverrideSync = true;
             TBaseDataRelation insert = this.Add(locationTester.UnpackLocation(transRel.Location));
             insert.Unpack(transRel);
-            // Only newly created relations are registered in the DataSet's relation collection. An
-            // existing entry is updated in place by the loop above.
+            // A newly created relation is registered in the DataSet's relation collection here; an
+            // existing entry keeps the DataSet's relation in the loop above.
             if (insert.Relation != null)
                 DataRelations.Add(insert.Relation);
             return insert;

@@ -1012,6 +1012,7 @@ namespace Common.BaseObject
                 Register();
             }
             BaseRowList.Rows = bindTable.Rows;
+            PhysicalTableName = bindTable.TableName;
 
             UpdateSync(Constants.enSyncFlagg.Change);
             // CleanUpAndInsert drops all existing row wrappers and the key dictionary before
@@ -1512,6 +1513,7 @@ namespace Common.BaseObject
             this.BaseColumnList.DataColumns = this.table.Columns;
 
             this.table.TableName = packTbl.TableName;
+            this.PhysicalTableName = packTbl.TableName;
             this.Deepth = packTbl.Deepth;
 
             this.QuickEditMode = packTbl.QuickEditMode;
@@ -1521,6 +1523,7 @@ namespace Common.BaseObject
             this.ResetFilter = packTbl.ResetFilter;
             this.IsViewTable = packTbl.IsViewTable;
             this.ViewRefenceTableName = packTbl.ViewRefenceTableName;
+            this.SyncTable = packTbl.ViewRefenceTableName;
             Arrive = true;
             LastIncommingSyncFlagg = packTbl.SyncFlagg;
             if (packTbl.TransportColumns != null)

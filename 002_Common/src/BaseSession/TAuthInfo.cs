@@ -670,7 +670,8 @@ namespace Common.BaseSession
 		public static T Deserialize<T>(string ResponseString)
 		{
 			T retObj = default(T);
-			if (!string.IsNullOrEmpty(ResponseString))
+			// "null" is what GetJsonString writes for null; Mono's serializer does not read it back.
+			if (!string.IsNullOrEmpty(ResponseString) && ResponseString != "null")
 			{
 				JavaScriptSerializer serializer = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
 				retObj = serializer.Deserialize<T>(ResponseString);
@@ -778,7 +779,7 @@ namespace Common.BaseSession
 					int PTVAnzahlFahrzeuge = 0;
 					DateTime? PTVAblaufdatum = null;
 
-					Int32.TryParse(returnValues[2], out Mandant);
+					Int32.TryParse(returnValues[1], out Mandant);
 					if (returnValues[3] != "null")
 					{
 						Ablaufdatum = TConvertHelper.ToDateTimeN(returnValues[3], null);
@@ -796,14 +797,15 @@ namespace Common.BaseSession
 					}
 					if (
 						Int32.TryParse(returnValues[0], out MaximumNumberOfUsers) &&
-						Int32.TryParse(returnValues[1], out MaximaleVersion)
+						Int32.TryParse(returnValues[2], out MaximaleVersion)
 						)
 					{
 						TBaseLicenceInfo result = new TBaseLicenceInfo(
 							MaximumNumberOfUsers, MaximaleVersion, Ablaufdatum, Mandant, FahrerAppUsers,
 							HofAppUsers, WiegeAppUsers, SelbstverwiegungUsers, BewertungsAppUsers, PTVApiKey, PTVAnzahlFahrzeuge, PTVAblaufdatum);
 
-						for (int i = 2; i < returnValues.Length; i++)
+						// The modules follow the 12 fixed fields.
+						for (int i = 12; i < returnValues.Length; i++)
 						{
 							string[] moduleValue = returnValues[i].Split(new string[] { DELIMITER_KEYVALUEPAIR }, StringSplitOptions.None);
 

@@ -1051,8 +1051,8 @@ namespace Common.BaseSupervisor
                 // Both "eingangsrechnung" and "rgrueckerfassung" return "TRGRueckerfassung".
                 case "eingangsrechnung":
                     return "TRGRueckerfassung";
-                case "emaillog":
-                    return "TEmailLogRoot";
+                case "emaillogroot":
+                    return "TEmailLog";
                 case "emailparameter":
                     return "TEmailParameter";
                 case "en":

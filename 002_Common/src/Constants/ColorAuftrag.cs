@@ -45,8 +45,8 @@ namespace Common.Constants
         }
 
         /// <summary>
-        /// Item1 feeds AllForeColors and Item2 feeds AllBackColors, so here the first color is the
-        /// foreground even though the trailing comments list the background first.
+        /// Item1 feeds AllBackColors and Item2 feeds AllForeColors, as the trailing comments list
+        /// the background first.
         /// </summary>
         private static System.Tuple<Color, Color, int>[] AllColorInfos =
         {
@@ -75,10 +75,10 @@ namespace Common.Constants
         public static readonly int LastIndex = AllColorInfos.Length - 1;
 
         //Liste die alle Vordergrund Farben enthaelt
-        public static readonly Color[] AllForeColors = (from o in AllColorInfos select o.Item1).ToArray();
+        public static readonly Color[] AllForeColors = (from o in AllColorInfos select o.Item2).ToArray();
 
         //Liste die alle Hintergrund Farben enthaelt
-        public static readonly Color[] AllBackColors = (from o in AllColorInfos select o.Item2).ToArray();
+        public static readonly Color[] AllBackColors = (from o in AllColorInfos select o.Item1).ToArray();
 
         //Liste die alle Farben Textbausteine enthaelt
         public static readonly int[] AllTranslateCodes = (from o in AllColorInfos select o.Item3).ToArray();

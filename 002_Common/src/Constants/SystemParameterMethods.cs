@@ -25,7 +25,7 @@ namespace Common.Constants
         {
             infoText = $"Der Eingabewert muss einer ganzen Zahl zwischen {min} und {max} entsprechen.";
 
-            return int.TryParse(input, out int x) && x >= min && x < max;
+            return int.TryParse(input, out int x) && x >= min && x <= max;
         }
 
         private static bool FloatBetween(string input, float min, float max, out string infoText)

@@ -1,0 +1,192 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using ClientAutoUpdater;
+using Common.Constants;
+using Common.Supervisor.BaseObject;
+using IxmelixUtil;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>U4, U5, U7, U10: the updater's dialogs and its failure path (needs an X display).</summary>
+    public class UpdaterDialogTests
+    {
+        private static T Create<T>(UpdateConfig Config) where T : Form
+        {
+            return (T)Activator.CreateInstance(typeof(T), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { Config }, null);
+        }
+
+        private static T Field<T>(object Owner, string Name)
+        {
+            return (T)Owner.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Owner);
+        }
+
+        private static void Call(object Owner, string Name, params object[] Args)
+        {
+            Owner.GetType().GetMethod(Name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Owner, Args);
+        }
+
+        private static UpdateConfig ConfigWithFolders()
+        {
+            var Config = new UpdateConfig();
+            foreach (EnumRunstate State in Enum.GetValues(typeof(EnumRunstate)))
+                Config.SetDirectory(State, "/tmp/cau/" + State);
+            Config.Runstate = EnumRunstate.Produktiv;
+            return Config;
+        }
+
+        [Fact]
+        public void U4_SettingsDialog_ShowsFolders_RunstateChoiceSetsFolderAndColour()
+        {
+            var Config = ConfigWithFolders();
+            using (var Dialog = Create<FormSettingsDirectory>(Config))
+            {
+                Assert.Equal("/tmp/cau/Test", Field<Label>(Dialog, "lPathTest").Text);
+                Assert.Equal("/tmp/cau/OfflineProduktiv", Field<Label>(Dialog, "lPathProduktivOffline").Text);
+                Assert.Equal(SystemColors.ButtonFace, Dialog.BackColor);
+
+                Call(Dialog, "bUpdate_Click", Field<Button>(Dialog, "bUpdateTest"), EventArgs.Empty);
+
+                Assert.Equal(EnumRunstate.Test, Config.Runstate);
+                Assert.Equal("/tmp/cau/Test", Config.ClientDirectory);
+                Assert.Equal(Color.Red, Dialog.BackColor);
+            }
+        }
+
+        /// <summary>Answers Ping and ExecuteCustomCommand("GetServerSetting") with the given offline kind.</summary>
+        private static HttpListener StartServer(bool Offline, out int Port)
+        {
+            var Listener = new HttpListener();
+            Port = FreePort();
+            Listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
+            Listener.Start();
+            new Thread(() =>
+            {
+                while (Listener.IsListening)
+                {
+                    HttpListenerContext Context;
+                    try { Context = Listener.GetContext(); } catch { return; }
+                    var Body = new StreamReader(Context.Request.InputStream).ReadToEnd();
+                    var Result = string.Empty;
+                    var Data = Regex.Match(Body, "<Data>(.*)</Data>");
+                    if (Data.Success)
+                    {
+                        var Command = (TCustomCommand)new BinaryFormatter().Deserialize(new MemoryStream(Convert.FromBase64String(Data.Groups[1].Value)));
+                        var Answer = new MemoryStream();
+                        new BinaryFormatter().Serialize(Answer, Command.Name == "GetServerSetting" ? (object)Offline : string.Empty);
+                        Result = $"<ExecuteCustomCommandResult>{Convert.ToBase64String(Answer.ToArray())}</ExecuteCustomCommandResult>";
+                    }
+                    var Method = Data.Success ? "ExecuteCustomCommand" : "Ping";
+                    var Bytes = Encoding.UTF8.GetBytes($"<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><{Method}Response xmlns=\"http://tempuri.org/\">{Result}</{Method}Response></soap:Body></soap:Envelope>");
+                    Context.Response.ContentType = "text/xml; charset=utf-8";
+                    Context.Response.OutputStream.Write(Bytes, 0, Bytes.Length);
+                    Context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return Listener;
+        }
+
+        private static int FreePort()
+        {
+            var Probe = new TcpListener(IPAddress.Loopback, 0);
+            Probe.Start();
+            var Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
+            Probe.Stop();
+            return Port;
+        }
+
+        [Fact]
+        public void U5_UrlDialog_JoinsAddressAndPort_ChecksServerAndOfflineKind()
+        {
+            var Config = ConfigWithFolders();
+            using (var Dialog = Create<FormSettingsUrl>(Config))
+            {
+                var Url = Field<TextBox>(Dialog, "tbServerUrl");
+                var Errors = Field<ErrorProvider>(Dialog, "ePWrongInput");
+                Url.Text = "127.0.0.1";
+                Field<TextBox>(Dialog, "tbPort").Text = FreePort().ToString();
+                Assert.Matches(@"^127\.0\.0\.1:\d+$", Config.ServerURL);
+
+                // Nobody answers at that port.
+                Call(Dialog, "bAccept_Click", null, EventArgs.Empty);
+                Assert.Equal(Translator.Translate("Der Server konnte nicht kontaktiert werden. Bitte überprüfen Sie ihre Eingaben."), Errors.GetError(Url));
+
+                // An offline server does not fit the runstate Produktiv; it fits OfflineProduktiv.
+                var Listener = StartServer(true, out var Port);
+                try
+                {
+                    Field<TextBox>(Dialog, "tbPort").Text = Port.ToString();
+                    Call(Dialog, "bAccept_Click", null, EventArgs.Empty);
+                    Assert.Equal(Translator.Translate("Bei dem ausgewähltem ixmelix.net Server handelt es sich um ein Offline-System."), Errors.GetError(Url));
+
+                    Config.Runstate = EnumRunstate.OfflineProduktiv;
+                    Call(Dialog, "bAccept_Click", null, EventArgs.Empty);
+                    Assert.Equal(string.Empty, Errors.GetError(Url));
+                    Assert.Equal(DialogResult.OK, Field<Button>(Dialog, "bAccept").DialogResult);
+                }
+                finally
+                {
+                    Listener.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void U7_IncompleteConfigWithoutUserInput_EndsWithSoftErrorAndLogFile()
+        {
+            using (var Updater = new FormClientAutoUpdater() { Invisible = true })
+            {
+                // No folder configured: the config is incomplete, and with Invisible no dialog can fill it.
+                Updater.CurrentStage = EnumUpdateStage.GetUpdaterConfig;
+
+                Assert.Equal(EnumUpdateStage.Fail, Updater.CurrentStage);
+                Assert.True(Field<bool>(Updater, "ErrorIsSoft"));
+                Assert.Equal("Die Konfiguration wurde nicht erfolgreich abgeschlossen.", Field<string>(Updater, "Error"));
+                Assert.Contains("Stage change: InputAdditionalConfig => Fail", TSimpleLogger.GetSessionLog());
+                Assert.Contains("Stage change: InputAdditionalConfig => Fail", File.ReadAllText(TSimpleLogger.LogFile));
+            }
+        }
+
+        [Fact]
+        public void U10_EnglishUiCulture_GivesEnglishDialogTexts()
+        {
+            var Domain = AppDomain.CreateDomain("English", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                Domain.DoCallBack(ReadSettingsDialogTexts);
+                Assert.Equal(new[] { "Settings", "Please select the respective system for the installation of the ixmelix.net client.", "Productive", "change...", "Offline" },
+                    (string[])Domain.GetData("Texts"));
+            }
+            finally
+            {
+                AppDomain.Unload(Domain);
+            }
+        }
+
+        private static void ReadSettingsDialogTexts()
+        {
+            var Culture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            try
+            {
+                using (var Dialog = Create<FormSettingsDirectory>(ConfigWithFolders()))
+                    AppDomain.CurrentDomain.SetData("Texts", new[] { Dialog.Text, Field<Label>(Dialog, "lExplanation").Text,
+                        Field<Button>(Dialog, "bUpdateProduktiv").Text, Field<Button>(Dialog, "bChooseDirTest").Text, Field<Button>(Dialog, "bUpdateProduktivOffline").Text });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = Culture;
+            }
+        }
+    }
+}
