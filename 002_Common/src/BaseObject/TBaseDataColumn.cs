@@ -54,9 +54,22 @@ namespace Common.BaseObject
         public bool IsLookupHelperExtended;
 
         /// <summary>
-        /// Wert der Spalte in der ausgewählten Zeile
+        /// Wert der Spalte in der ausgewählten Zeile der Tabelle; null, wenn keine lebende Zeile gewählt ist
         /// </summary>
-        public object SelectedValue;
+        public object SelectedValue
+        {
+            get
+            {
+                TBaseDataRow row = ParentBaseDataTable.SelectedRow;
+                return TBaseObject.IsRowNotDeleted(row) ? row.row[column] : null;
+            }
+            set
+            {
+                TBaseDataRow row = ParentBaseDataTable.SelectedRow;
+                if (TBaseObject.IsRowNotDeleted(row))
+                    row.row[column] = value;
+            }
+        }
 
         /// <summary>
         /// Beim Unpack: ein Wert dieser Spalte hat sich geändert; LastOValue hält den alten Wert,
@@ -116,6 +129,12 @@ namespace Common.BaseObject
             ret.IsLookupHelperExtended = IsLookupHelperExtended;
             ret.SyncFlagg = OutgoingSyncFlagg;
             ret.Location = Location;
+            if (ColumnControl != null)
+            {
+                ret.LookupList = ColumnControl.lookupList;
+                ret.IDColumnName = ColumnControl.IDColumn;
+                ret.IDColumnTable = ColumnControl.IDTable;
+            }
             // Packing consumes the pending change.
             OutgoingSyncFlagg = enSyncFlagg.None;
             return ret;
@@ -127,6 +146,16 @@ namespace Common.BaseObject
             IsLookupHelperExtended = transCol.IsLookupHelperExtended;
             Location = transCol.Location;
             LastIncommingSyncFlagg = transCol.SyncFlagg;
+            // Auswahlliste und ID-Spalte kommen mit der Spalte; ihr ColumnControl wird bei Bedarf
+            // angelegt. SetIDLinks löst die ID-Spalte auf, wenn alle Tabellen da sind.
+            if (transCol.LookupList != null || transCol.IDColumnName != null)
+            {
+                if (ColumnControl == null)
+                    ColumnControl = new TColumnControl(null, null);
+                ColumnControl.lookupList = transCol.LookupList;
+                ColumnControl.IDColumn = transCol.IDColumnName;
+                ColumnControl.IDTable = transCol.IDColumnTable;
+            }
         }
 
         public static enColumnTypes ToColumnType(Type DataType)

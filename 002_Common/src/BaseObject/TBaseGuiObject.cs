@@ -343,6 +343,7 @@ namespace Common.BaseObject {
             if (diff != null) {
                 diff.Name = Object.Name;
                 diff.FilePath = Object.FilePath;
+                diff.Value = Object.Value;
                 diff.NodeType = Object.NodeType;
                 diff.OutgoingSyncFlagg = enSyncFlagg.Add;
                 diff.Location = enLocation.Both;
