@@ -90,20 +90,17 @@ namespace ClientAutoUpdater
 
         public string ServerAddress
         {
-            get
-            {
-                var Match = Regex.Match(ServerURL ?? string.Empty, @"^(.*):(\d+)$");
-                return Match.Success ? Match.Groups[1].Value : ServerURL;
-            }
+            get { return AddressAndPort.Success ? AddressAndPort.Groups[1].Value : ServerURL; }
         }
 
         public string ServerPort
         {
-            get
-            {
-                var Match = Regex.Match(ServerURL ?? string.Empty, @"^(.*):(\d+)$");
-                return Match.Success ? Match.Groups[2].Value : string.Empty;
-            }
+            get { return AddressAndPort.Success ? AddressAndPort.Groups[2].Value : string.Empty; }
+        }
+
+        private Match AddressAndPort
+        {
+            get { return Regex.Match(ServerURL ?? string.Empty, @"^(.*):(\d+)$"); }
         }
 
         /// <summary>
