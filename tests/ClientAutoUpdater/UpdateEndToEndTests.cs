@@ -111,6 +111,8 @@ namespace Tests
         [Fact]
         public void U6_InvisibleAndNoClient_InstallWithoutDialogClientOrShortcut()
         {
+            // Under a French UI culture Windows Forms looks for satellite assemblies while it starts.
+            Culture = "fr_FR.UTF-8";
             Packages("Client_1", "Scan_1");
             var Log = Run("Invisible", "NoClient");
 
@@ -159,6 +161,9 @@ namespace Tests
                         Zip.CreateEntryFromFile(Path.Combine(Build, Entry), Entry);
         }
 
+        /// <summary>LANG and LC_ALL of the updater, when set.</summary>
+        private string Culture;
+
         /// <summary>Runs the updater to its end and gives its log file of this run.</summary>
         private string Run(params string[] Args)
         {
@@ -174,6 +179,8 @@ namespace Tests
             var Info = new ProcessStartInfo("mono", $"\"{Exe}\" {Args}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             Info.EnvironmentVariables["HOME"] = Home;
             Info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (Culture != null)
+                Info.EnvironmentVariables["LANG"] = Info.EnvironmentVariables["LC_ALL"] = Culture;
             var Process = System.Diagnostics.Process.Start(Info);
             Process.BeginOutputReadLine();
             Process.BeginErrorReadLine();

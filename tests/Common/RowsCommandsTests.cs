@@ -84,7 +84,7 @@ namespace Tests.Common
             Assert.Equal(3, set.Tables["Position"].Select().Length);
         }
 
-        private class RecordingObject : TBaseObject
+        internal class RecordingObject : TBaseObject
         {
             public readonly List<string> Seen = new List<string>();
 
@@ -99,7 +99,7 @@ namespace Tests.Common
             }
         }
 
-        private class RecordingList : TBaseObjectList
+        internal class RecordingList : TBaseObjectList
         {
             public override TBaseObject Construct(string TypeName, bool disableAspects = false)
             {

@@ -91,6 +91,43 @@ namespace Tests.Common
             Assert.Equal("Server wurde neu gestartet", Assert.Throws<Exception>(() => server.UnpackObject(Transfer(trans))).Message);
         }
     
+        private class RecordingSession : TBaseSession
+        {
+            public override TBaseObjectList CreateObjectList()
+            {
+                return new RowsCommandsTests.RecordingList();
+            }
+        }
+
+        private class RecordingSessionList : TBaseSessionList
+        {
+            public override TBaseSession Construct(string Scope = "")
+            {
+                return new RecordingSession();
+            }
+        }
+
+        [Fact]
+        public void ProcessSessionsDoesEachSessionsQueuedWorkOnce()
+        {
+            var server = new RecordingSessionList();
+            foreach (var id in new[] { "S-A", "S-B" })
+            {
+                var client = new TBaseSession { DesktopSessionID = id };
+                client.BaseObjectList.Add("TAuftrag", null, enLocation.Both).ObjectCommandList.DoCustomRequest("Drucken", id);
+                server.UnpackObject(Transfer(client.Pack()));
+            }
+
+            server.ProcessSessions();
+            server.ProcessSessions();
+
+            foreach (var id in new[] { "S-A", "S-B" })
+            {
+                var arrived = (RowsCommandsTests.RecordingObject)server[id].BaseObjectList[0];
+                Assert.Equal(new[] { "Custom:Drucken:" + id + ":Local" }, arrived.Seen);
+            }
+        }
+
         [Fact]
         public void ChangedRowReachesTheOtherObjectsOnTheSameTable()
         {

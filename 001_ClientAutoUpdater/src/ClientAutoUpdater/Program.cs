@@ -10,11 +10,11 @@ namespace ClientAutoUpdater
         [STAThread]
         private static void Main()
         {
-            // Registered first, before the form type is used, so assemblies it needs go through
-            // this handler.
-            AppDomain.CurrentDomain.AssemblyResolve += FormClientAutoUpdater.CurrentDomain_AssemblyResolve;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Registered after Windows Forms is set up (its Log calls Application.DoEvents) and
+            // before the form type is used, so assemblies the form needs go through this handler.
+            AppDomain.CurrentDomain.AssemblyResolve += FormClientAutoUpdater.CurrentDomain_AssemblyResolve;
             Application.Run(new FormClientAutoUpdater());
         }
 

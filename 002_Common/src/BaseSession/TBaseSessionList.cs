@@ -159,8 +159,8 @@ namespace Common.BaseSession
 
         public void ProcessSessions()
         {
-            TBaseSession sessionItem = null;
-            sessionItem.ProcessSession();
+            foreach (TBaseSession sessionItem in Values)
+                sessionItem.ProcessSession();
         }
 
         #region Add
