@@ -39,7 +39,7 @@ namespace DavidUtil
             return Deserialize(Compressed ? Unzip(Data) : Data);
         }
 
-        private static byte[] Serialize(object Data)
+        internal static byte[] Serialize(object Data)
         {
             using (var stream = new MemoryStream())
             {
@@ -48,7 +48,7 @@ namespace DavidUtil
             }
         }
 
-        private static object Deserialize(byte[] Data)
+        internal static object Deserialize(byte[] Data)
         {
             using (var stream = new MemoryStream(Data))
             {

@@ -35,7 +35,7 @@ namespace CommonFramework.Kamera
         /// Searches only direct children, matching names ignoring case, and returns the first
         /// match's inner text or an empty string.
         /// </summary>
-        protected string GetInnerTextFromNodeCaseInsensitive(System.Xml.XmlNode xmlNode, string nodeName)
+        protected internal static string GetInnerTextFromNodeCaseInsensitive(System.Xml.XmlNode xmlNode, string nodeName)
         {
             nodeName = nodeName.ToLower();
             System.Xml.XmlNode node = xmlNode.ChildNodes

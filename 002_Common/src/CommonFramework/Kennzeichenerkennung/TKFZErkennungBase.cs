@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using System.Xml;
 
 namespace CommonFramework.Kennzeichenerkennung
@@ -38,20 +36,12 @@ namespace CommonFramework.Kennzeichenerkennung
         #region Protected methods
 
         /// <summary>
-        /// Searches only direct children, matching names ignoring case, and returns the first
-        /// match's inner text or an empty string.
+        /// The cameras' lookup: direct children only, names ignoring case, the first match's inner
+        /// text or an empty string.
         /// </summary>
         protected string GetInnerTextFromNodeCaseInsensitive(XmlNode xmlNode, string nodeName)
         {
-            nodeName = nodeName.ToLower();
-            XmlNode node = xmlNode.ChildNodes
-                                  .Cast<XmlNode>()
-                                  .Where(o => o.Name.ToLower() == nodeName)
-                                  .FirstOrDefault();
-            if (node != null)
-                return node.InnerText;
-
-            return string.Empty;
+            return Kamera.BaseKamera.GetInnerTextFromNodeCaseInsensitive(xmlNode, nodeName);
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using System;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
+using DavidUtil;
 
 namespace Common.Supervisor.StateModul
 {
@@ -12,19 +11,12 @@ namespace Common.Supervisor.StateModul
     {
         public byte[] Serialized()
         {
-            using (var stream = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(stream, this);
-                return stream.ToArray();
-            }
+            return TDavidTransportHelper.Serialize(this);
         }
 
         public static TStateModul Deserialize(byte[] Data)
         {
-            using (var stream = new MemoryStream(Data))
-            {
-                return (TStateModul)new BinaryFormatter().Deserialize(stream);
-            }
+            return (TStateModul)TDavidTransportHelper.Deserialize(Data);
         }
     }
 }
