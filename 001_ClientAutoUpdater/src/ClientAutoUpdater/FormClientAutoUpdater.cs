@@ -26,7 +26,7 @@ namespace ClientAutoUpdater
 {
     public class FormClientAutoUpdater : Form
     {
-        private static readonly string ClientExe = "ClientApplication.exe";
+        internal static readonly string ClientExe = "ClientApplication.exe";
 
         public FormClientAutoUpdater()
         {
@@ -1387,7 +1387,7 @@ namespace ClientAutoUpdater
 
             Log(@"Literal versions:{0}Client: ""{1}""{0}Server: ""{2}""", Environment.NewLine, this.Config.CurrentVersion, serverV);
 
-            this.Config.ClientPackages = this.SplitParts(this.Config.CurrentVersion);
+            this.Config.ClientPackages = SplitParts(this.Config.CurrentVersion);
 
             if (!string.IsNullOrWhiteSpace(serverV) && this.Config.ServerPackages.Any())
             {
@@ -1418,7 +1418,7 @@ namespace ClientAutoUpdater
             }
         }
 
-        private string[] SplitParts(string Text)
+        internal static string[] SplitParts(string Text)
         {
             if (!string.IsNullOrWhiteSpace(Text))
             {
@@ -1430,7 +1430,7 @@ namespace ClientAutoUpdater
             return new string[] { };
         }
 
-        private string JoinParts(IEnumerable<string> Parts)
+        internal static string JoinParts(IEnumerable<string> Parts)
         {
             return string.Join("|", Parts.OrderBy(o => o));
         }

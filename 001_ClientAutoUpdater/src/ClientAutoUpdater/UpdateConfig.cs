@@ -19,7 +19,6 @@ namespace ClientAutoUpdater
     public class UpdateConfig
     {
         #region Konstanten
-        private const string ClientExe = "ClientApplication.exe";
         private const string WebServicePath = "/Ixmelix.asmx";
         private const string SettingOfflineInstallation = "IsOfflineInstallation";
         #endregion
@@ -78,7 +77,7 @@ namespace ClientAutoUpdater
 
         public static bool IsClientInstall(string Directory)
         {
-            return !string.IsNullOrWhiteSpace(Directory) && File.Exists(Path.Combine(Directory, ClientExe));
+            return !string.IsNullOrWhiteSpace(Directory) && File.Exists(Path.Combine(Directory, FormClientAutoUpdater.ClientExe));
         }
         #endregion
 
@@ -158,7 +157,7 @@ namespace ClientAutoUpdater
             get
             {
                 if (serverVersion == null)
-                    serverVersion = string.Join("|", SplitVersion(ServerCommunication.GetPackageVersion(this)));
+                    serverVersion = FormClientAutoUpdater.JoinParts(FormClientAutoUpdater.SplitParts(ServerCommunication.GetPackageVersion(this)));
 
                 return serverVersion;
             }
@@ -166,7 +165,7 @@ namespace ClientAutoUpdater
 
         public string[] ServerPackages
         {
-            get { return SplitVersion(ServerVersion); }
+            get { return FormClientAutoUpdater.SplitParts(ServerVersion); }
         }
 
         public string[] PackagesToLoad
@@ -182,11 +181,6 @@ namespace ClientAutoUpdater
         public void ClearServerVersionCache()
         {
             serverVersion = null;
-        }
-
-        private static string[] SplitVersion(string Version)
-        {
-            return (Version ?? string.Empty).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries).OrderBy(o => o).ToArray();
         }
         #endregion
 
