@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -45,10 +44,7 @@ namespace Tests
             // The built updater with its own settings: client folder and server address of this test.
             foreach (var File in Directory.GetFiles(Path.Combine(Repo, "001_ClientAutoUpdater", "bin", "Debug", "net48")).Where(o => !o.EndsWith(".log")))
                 System.IO.File.Copy(File, Path.Combine(Updater, Path.GetFileName(File)));
-            var Probe = new TcpListener(IPAddress.Loopback, 0);
-            Probe.Start();
-            Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
-            Probe.Stop();
+            Port = UpdaterDialogTests.FreePort();
             File.WriteAllText(Path.Combine(Updater, "ClientAutoUpdater.exe.config"),
                 $"<configuration><appSettings><add key='Runstate' value='Produktiv'/><add key='DirectoryProduktiv' value='{Client}'/>" +
                 $"<add key='ServerAddress' value='127.0.0.1'/><add key='ServerPort' value='{Port}'/></appSettings></configuration>");

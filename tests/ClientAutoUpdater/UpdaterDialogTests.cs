@@ -96,7 +96,7 @@ namespace Tests
             return Listener;
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var Probe = new TcpListener(IPAddress.Loopback, 0);
             Probe.Start();

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Common;
@@ -19,10 +18,7 @@ namespace Tests
         /// <summary>"/created" answers 201 with a job Location, anything else 400 with a DATEV error body.</summary>
         private static string StartServer(out HttpListener listener)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string url = "http://127.0.0.1:" + UpdaterDialogTests.FreePort() + "/";
             HttpListener server = listener = new HttpListener();
             server.Prefixes.Add(url);
             server.Start();
