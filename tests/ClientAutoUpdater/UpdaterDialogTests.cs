@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,6 +15,7 @@ using ClientAutoUpdater;
 using Common.Constants;
 using Common.Supervisor.BaseObject;
 using IxmelixUtil;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -63,8 +65,8 @@ namespace Tests
             }
         }
 
-        /// <summary>Answers Ping and ExecuteCustomCommand("GetServerSetting") with the given offline kind.</summary>
-        private static HttpListener StartServer(bool Offline, out int Port)
+        /// <summary>Answers Ping and ExecuteCustomCommand("GetServerSetting") with the given setting (the offline kind).</summary>
+        private static HttpListener StartServer(object Setting, out int Port)
         {
             var Listener = new HttpListener();
             Port = FreePort();
@@ -83,7 +85,7 @@ namespace Tests
                     {
                         var Command = (TCustomCommand)new BinaryFormatter().Deserialize(new MemoryStream(Convert.FromBase64String(Data.Groups[1].Value)));
                         var Answer = new MemoryStream();
-                        new BinaryFormatter().Serialize(Answer, Command.Name == "GetServerSetting" ? (object)Offline : string.Empty);
+                        new BinaryFormatter().Serialize(Answer, Command.Name == "GetServerSetting" ? Setting : string.Empty);
                         Result = $"<ExecuteCustomCommandResult>{Convert.ToBase64String(Answer.ToArray())}</ExecuteCustomCommandResult>";
                     }
                     var Method = Data.Success ? "ExecuteCustomCommand" : "Ping";
@@ -138,7 +140,29 @@ namespace Tests
                 {
                     Listener.Close();
                 }
+
+                // A server setting of any type but a simple value is refused, never built.
+                Listener = StartServer(new OtherSetting(), out Port);
+                try
+                {
+                    Config.ServerURL = "127.0.0.1:" + Port;
+                    Assert.False(Config.IsServerOfflineInstallation);
+                    Assert.False(OtherSetting.Built);
+                }
+                finally
+                {
+                    Listener.Close();
+                }
             }
+        }
+
+        [Serializable]
+        private class OtherSetting
+        {
+            public static bool Built;
+
+            [OnDeserialized]
+            private void OnBuilt(StreamingContext Context) => Built = true;
         }
 
         [Fact]
@@ -154,6 +178,27 @@ namespace Tests
                 Assert.Equal("Die Konfiguration wurde nicht erfolgreich abgeschlossen.", Field<string>(Updater, "Error"));
                 Assert.Contains("Stage change: InputAdditionalConfig => Fail", TSimpleLogger.GetSessionLog());
                 Assert.Contains("Stage change: InputAdditionalConfig => Fail", File.ReadAllText(TSimpleLogger.LogFile));
+            }
+        }
+
+        [Fact]
+        public void U12_Preparation_RemovesTheClientsUninstallEntry()
+        {
+            // Mono keeps this registry in files; the entry's key name differs from its display name.
+            const string Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", Entry = "{0F6A1E2B-Client}";
+            using (var Key = Registry.LocalMachine.CreateSubKey(Uninstall + "\\" + Entry))
+                Key.SetValue("DisplayName", "ixmelix.net Client");
+            try
+            {
+                using (var Updater = new FormClientAutoUpdater() { Invisible = true })
+                    Updater.CurrentStage = EnumUpdateStage.Preparation;
+
+                Assert.Null(Registry.LocalMachine.OpenSubKey(Uninstall + "\\" + Entry));
+            }
+            finally
+            {
+                using (var Key = Registry.LocalMachine.OpenSubKey(Uninstall, true))
+                    Key.DeleteSubKey(Entry, false);
             }
         }
 

@@ -39,8 +39,8 @@ namespace ClientAutoUpdater
         /// </summary>
         public static DialogResult ShowDialog(UpdateConfig Config)
         {
-            var dlg = new FormSettingsUrl(Config);
-            return dlg.ShowDialog();
+            using (var dlg = new FormSettingsUrl(Config))
+                return dlg.ShowDialog();
         }
 
         #endregion Public methods
@@ -315,8 +315,8 @@ namespace ClientAutoUpdater
         /// </summary>
         public static DialogResult ShowDialog(UpdateConfig Config)
         {
-            var dlg = new FormSettingsDirectory(Config);
-            return dlg.ShowDialog();
+            using (var dlg = new FormSettingsDirectory(Config))
+                return dlg.ShowDialog();
         }
 
         #endregion Public methods

@@ -220,7 +220,7 @@ namespace ClientAutoUpdater
             {
                 try
                 {
-                    ExecuteAsAdmin(Assembly.GetExecutingAssembly().Location, this.SkipFirstUserInput ? "SkipFirstUserInput" : null);
+                    ExecuteAsAdmin(Assembly.GetExecutingAssembly().Location, string.Join(" ", new[] { this.SkipFirstUserInput ? "SkipFirstUserInput" : null, this.Invisible ? "Invisible" : null, this.NoClient ? "NoClient" : null }.Where(o => o != null)));
                     this.Close();
                 }
                 catch (Exception Ex)
@@ -1726,12 +1726,12 @@ namespace ClientAutoUpdater
                         var productName = productValue != null ? productValue.ToString() : string.Empty;
                         if (productName.ToLower().Contains("ixmelix.net"))
                         {
-                            using (RegistryKey regInstallUninstall = regClasses.OpenSubKey(productName))
+                            using (RegistryKey regInstallUninstall = regClasses.OpenSubKey(strProductName))
                             {
                                 if (regInstallUninstall != null)
                                 {
                                     Log(@"Registry-key found: {0}", productName);
-                                    regClasses.DeleteSubKey(productName);
+                                    regClasses.DeleteSubKey(strProductName);
                                     Log(@"Registry-key deleted.");
                                 }
                             }
@@ -2031,7 +2031,7 @@ namespace ClientAutoUpdater
                 using (MemoryStream oBuffer = new MemoryStream())
                 {
                     oIcon.Save(oBuffer);
-                    File.WriteAllBytes(icoPath, oBuffer.GetBuffer());
+                    File.WriteAllBytes(icoPath, oBuffer.ToArray());
                 }
 
                 if(File.Exists(icoPath))

@@ -3,6 +3,7 @@ using Common.Supervisor.BaseObject;
 using System;
 using System.Linq;
 using System.Xml.Serialization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using Common.Constants;
@@ -73,8 +74,22 @@ namespace ClientAutoUpdater
         private static object DeserializeFromBytes(byte[] Data)
         {
             MemoryStream Stream = new MemoryStream(Data);
-            BinaryFormatter Formatter = new BinaryFormatter();
+            BinaryFormatter Formatter = new BinaryFormatter() { Binder = new TSimpleValueBinder() };
             return Formatter.Deserialize(Stream);
+        }
+
+        /// <summary>
+        /// Die Antworten des Servers sind einfache Werte (Text, bool, Zahlen); jeder andere Typ wird abgewiesen.
+        /// </summary>
+        private sealed class TSimpleValueBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type Result = typeof(string).Assembly.GetType(typeName);
+                if (Result == null || !(Result.IsPrimitive || Result == typeof(string)))
+                    throw new SerializationException(string.Format("Type \"{0}\" is not allowed in a server response.", typeName));
+                return Result;
+            }
         }
 
         #endregion
