@@ -81,7 +81,10 @@ namespace Tests.Common
             var diff = master.GetDiffObject(Layout("Aufträge", "Bezeichnung", 80));
             var bytes = diff.Pack(false).Serialize();
             var arrived = new TBaseGuiObject();
-            arrived.Unpack(TTransportGuiObject.Deserialize(bytes), false);
+            var transport = TTransportGuiObject.Deserialize(bytes);
+            arrived.Unpack(transport, false);
+            // A node that arrived without children has none to find.
+            Assert.Null(transport["Text"]["Value"]);
 
             // Only the changed properties and the nodes leading to them travel.
             var col = arrived.ChildList.Get("Auftrag_grid").ChildList.Get("cols").ChildList.Get("Name");

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -82,6 +83,101 @@ namespace Tests.Common
             Assert.Same(row, pos.FindRow(11L));
             Assert.Same(row.row, set.Tables["Position"].Select("ID = 11").Single());
             Assert.Equal(3, set.Tables["Position"].Select().Length);
+        }
+
+        [Fact]
+        public void KeysStayUniqueAndEachRowKeepsItsOwnWrapper()
+        {
+            var obj = Bound(out var set);
+            var head = obj.GetTable("Auftrag");
+            // Linear keys: after row 1 is deleted and removed, the next key follows the largest one.
+            head.LinearPrimarys = true;
+            head.SelectRow(1L);
+            head.DeleteSelectedRow();
+            set.AcceptChanges();
+            Assert.Equal(3L, head.NewRow().PrimaryKey);
+
+            // Two notes without an ID yet (0), keyed with a Mandant column that stays local.
+            var notes = new DataSet("Notizen").Tables.Add("Notiz");
+            notes.Columns.Add("ID", typeof(long));
+            notes.Columns.Add("Mandant", typeof(int));
+            notes.Columns.Add("Text", typeof(string));
+            notes.PrimaryKey = new[] { notes.Columns["ID"], notes.Columns["Mandant"] };
+            var first = notes.Rows.Add(0L, 1, "a");
+            notes.Rows.Add(0L, 2, "b");
+            var notesObj = new TBaseObjectList().Add("TNotiz", null, enLocation.Both);
+            notesObj.BindDataset(notes.DataSet, enSyncFlagg.Add, "Notiz");
+            var notiz = notesObj.GetTable("Notiz");
+            notiz.TablePrivileges.ReadRights = true;
+            notiz.GetColumn("Mandant").Location = enLocation.Local;
+
+            // The local key column is left out of the transport form.
+            var arrived = new TBaseObjectList().UnpackObject(ObjectExchangeTests.Transfer(notesObj.Pack()));
+            Assert.Equal(new[] { "ID" }, arrived.GetTable("Notiz").table.PrimaryKey.Select(o => o.ColumnName));
+
+            // A change marks the changed row, not the other one with the same ID.
+            notesObj.ParentObjectlist.Reset();
+            first["Text"] = "c";
+            Assert.Equal(new[] { "c:Change", "b:None" }, notiz.BaseRowList.Cast<TBaseDataRow>().Select(o => o.row["Text"] + ":" + o.OutgoingSyncFlagg));
+            notiz.BaseRowList.UpdateAllPrimaryKeys();
+        }
+
+        [Fact]
+        public void SelectionKeepsWorkingAfterAFailureAndWithoutRows()
+        {
+            // Positions whose orders are not loaded: the order table, subselecting, has no rows.
+            var set = ObjectExchangeTests.OrderSet();
+            set.EnforceConstraints = false;
+            set.Tables["Auftrag"].Clear();
+            var obj = new TBaseObjectList().Add("TAuftrag", null, enLocation.Both);
+            obj.BindDataset(set, enSyncFlagg.Add, "Position");
+            obj.ParentObjectlist.Reset();
+            obj.GetTable("Auftrag").SelectRow(1L);
+            Assert.Null(obj.GetTable("Auftrag").SelectedRow);
+
+            // A selection change whose screen update fails does not block the later ones.
+            obj = new TBaseObjectList().Add("TAuftrag", null, enLocation.Both);
+            obj.AddBaseDataset();
+            obj.BaseDataTableList = obj.Set.BaseTableList = new FailingTables { ParentSet = obj.Set };
+            obj.BindDataset(ObjectExchangeTests.OrderSet(), enSyncFlagg.Add, "Auftrag");
+            obj.ParentObjectlist.Reset();
+            var head = (FailingOnceTable)obj.GetTable("Auftrag");
+            head.Fail = true;
+            Assert.Throws<InvalidOperationException>(() => head.SelectRow(2L));
+            head.SelectRow(2L);
+            Assert.Equal(new[] { 12L }, Visible(obj.GetTable("Position")));
+        }
+
+        private class FailingOnceTable : TBaseDataTable
+        {
+            public bool Fail;
+
+            public override int UpdateSelectedRow(TBaseDataRow row)
+            {
+                if (Fail)
+                {
+                    Fail = false;
+                    throw new InvalidOperationException("Anzeige");
+                }
+                return 0;
+            }
+        }
+
+        private class FailingTables : TBaseDataTableList
+        {
+            public override TBaseDataTable Construct() => new FailingOnceTable();
+        }
+
+        [Fact]
+        public void ATableBoundAnewTracksTheNewRowsOfItsNewDataTable()
+        {
+            var obj = Bound(out _);
+            var other = ObjectExchangeTests.OrderSet();
+            obj.BindDataset(other, enSyncFlagg.Change, "Auftrag");
+
+            var added = obj.GetTable("Auftrag").NewRow();
+            Assert.Same(other.Tables["Auftrag"], added.row.Table);
+            Assert.True(added.PrimaryKey < 0);
         }
 
         internal class RecordingObject : TBaseObject

@@ -729,6 +729,9 @@ namespace Common.BaseObject
         public TBaseObjectProcessHeader()
         {
             RequestDocument = new TDocCommandRequestDocument();
+            SubModuleStates = new TModulStateList();
+            ModifyCommands = new TDocModifyList();
+            ErrorReturnList = new TDocErrorReturnList();
         }
 
         public TTransportProcessHeader Pack()
@@ -747,16 +750,16 @@ namespace Common.BaseObject
             if (ErrorReturnList == null)
                 ErrorReturnList = new TDocErrorReturnList();
 
-            for (int i = 0; i < trans.SubModuleStates.Length; i++)
+            for (int i = 0; i < (trans.SubModuleStates?.Length ?? 0); i++)
             {
                 TModulState state = trans.SubModuleStates[i];
             }
-            for (int i = 0; i < trans.ModifyCommands.Length; i++)
+            for (int i = 0; i < (trans.ModifyCommands?.Length ?? 0); i++)
             {
                 TDocCommandModifyDocument Modify = trans.ModifyCommands[i];
 
             }
-            for (int i = 0; i < trans.ErrorReturn.Length; i++)
+            for (int i = 0; i < (trans.ErrorReturn?.Length ?? 0); i++)
             {
                 TDocErrorReturn Error = trans.ErrorReturn[i];
             }

@@ -438,7 +438,7 @@ namespace Common.BaseObject {
         }
         public TTransportGuiObject[] SortedChildren {
             get {
-                return ChildList.OrderBy(o => o.Name).ToArray();
+                return (ChildList ?? new TTransportGuiObject[0]).OrderBy(o => o.Name).ToArray();
             }
         }
 

@@ -283,7 +283,8 @@ namespace Common.BaseObject
 				if (row.RowState != System.Data.DataRowState.Deleted &&
 					row.RowState != System.Data.DataRowState.Detached &&
 					row["ID"] != DBNull.Value &&
-					DictBaseRowList.TryGetValue(Convert.ToInt64(row["ID"]), out hashed))
+					DictBaseRowList.TryGetValue(Convert.ToInt64(row["ID"]), out hashed) &&
+					ReferenceEquals(hashed.row, row))
 				{
 					return hashed;
 				}
@@ -428,13 +429,15 @@ namespace Common.BaseObject
 			catch (Exception e)
 			{
 				DavidDiagnostics.DavidTrace.TTrace.Instance.Write(e);
+				this.Remove(newRow);
+				newRow = null;
 			}
 			return newRow;
 		}
 
 		/// <summary>
-		/// Rebuilds the dictionary from scratch. Dictionary.Add throws on the first duplicate key,
-		/// for example two rows with ID 0.
+		/// Rebuilds the dictionary from scratch. Of rows sharing a key, for example two rows with
+		/// ID 0, the last one stays in the dictionary.
 		/// </summary>
 		public void UpdateAllPrimaryKeys()
 		{
@@ -444,7 +447,7 @@ namespace Common.BaseObject
 			{
 				TBaseDataRow curRow = (TBaseDataRow)this[i];
 				curRow.UpdatePrimaryKey();
-				DictBaseRowList.Add(curRow.PrimaryKey, curRow);
+				AddRowToDict(curRow);
 			}
 		}
 

@@ -286,11 +286,10 @@ namespace Common.BaseObject
             {
                 if (!PrevTable.InUpdateNextTable)
                 {
-                    if (this.RelationAction == enRelationAction.Subselecting)
+                    // A table without rows has no SelectedRow and pushes nothing back.
+                    if (this.RelationAction == enRelationAction.Subselecting && SelectedRow != null)
                     {
                         TBaseDataRelation rel = ParentObject.Set.RelationList.Get(this, PrevTable);
-                        // SelectedRow here can be null if the table has no rows, and then
-                        // .PrimaryKey throws.
                         PrevTable.SelectRow(rel.ChildColumn, SelectedRow.PrimaryKey);
                     }
                 }
@@ -543,61 +542,67 @@ namespace Common.BaseObject
             {
                 InUpdateNextTable = true;
                 RowActFlagg = true;
+                try
+                {
 
 
-                // What a selection change triggers depends on the run level. While packing,
-                // unpacking or after packing nothing propagates.
-                if (RunLevel == enRunlevel.ProcessSet)
-                {
-                    this.UpdateSelectedRow(this.FSelectedRow);
-                    UpdateAllNextTables();
-                }
-                else if (RunLevel == enRunlevel.Idle)
-                {
-                    // In Idle, a subselecting table first pushes its selection back to PrevTable
-                    // before updating the dependent tables.
-                    if (this.RelationAction == enRelationAction.Subselecting)
+                    // What a selection change triggers depends on the run level. While packing,
+                    // unpacking or after packing nothing propagates.
+                    if (RunLevel == enRunlevel.ProcessSet)
                     {
-                        UpdatePrevTable();
+                        this.UpdateSelectedRow(this.FSelectedRow);
+                        UpdateAllNextTables();
+                    }
+                    else if (RunLevel == enRunlevel.Idle)
+                    {
+                        // In Idle, a subselecting table first pushes its selection back to PrevTable
+                        // before updating the dependent tables.
+                        if (this.RelationAction == enRelationAction.Subselecting)
+                        {
+                            UpdatePrevTable();
 
+                        }
+
+                        UpdateSync(Constants.enSyncFlagg.Change);
+                        UpdateSelectedRow(FSelectedRow);
+                        UpdateAllNextTables();
+                    }
+                    else if (RunLevel == enRunlevel.Packing || RunLevel == enRunlevel.Unpacking)
+                    {
+                    }
+                    else if (RunLevel == enRunlevel.AfterUnpacking)
+                    {
+                        UpdateSelectedRow(FSelectedRow);
+                        UpdateAllNextTables();
+                    }
+                    else if (RunLevel == enRunlevel.AfterBinding)
+                    {
+
+                        UpdateAllNextTables();
+                    }
+                    else if (RunLevel == enRunlevel.AfterPacking)
+                    {
+                    }
+                    else if (RunLevel == enRunlevel.Processing)
+                    {
+
+                        // Beachte: Sync muss im Prozess geschehen
+
+
+
+                        UpdateSync(Constants.enSyncFlagg.Change);
+                        UpdateSelectedRow(FSelectedRow);
+
+                        UpdateAllNextTables();
                     }
 
-                    UpdateSync(Constants.enSyncFlagg.Change);
-                    UpdateSelectedRow(FSelectedRow);
-                    UpdateAllNextTables();
                 }
-                else if (RunLevel == enRunlevel.Packing || RunLevel == enRunlevel.Unpacking)
+                finally
                 {
+                    // The flag is reset even when a step above throws, so later selection
+                    // changes on this table are not ignored.
+                    InUpdateNextTable = false;
                 }
-                else if (RunLevel == enRunlevel.AfterUnpacking)
-                {
-                    UpdateSelectedRow(FSelectedRow);
-                    UpdateAllNextTables();
-                }
-                else if (RunLevel == enRunlevel.AfterBinding)
-                {
-
-                    UpdateAllNextTables();
-                }
-                else if (RunLevel == enRunlevel.AfterPacking)
-                {
-                }
-                else if (RunLevel == enRunlevel.Processing)
-                {
-
-                    // Beachte: Sync muss im Prozess geschehen
-
-
-
-                    UpdateSync(Constants.enSyncFlagg.Change);
-                    UpdateSelectedRow(FSelectedRow);
-
-                    UpdateAllNextTables();
-                }
-
-                // The flag is reset only at the end. An exception above leaves it set, and every
-                // later selection change on this table is then ignored.
-                InUpdateNextTable = false;
             }
         }
         
@@ -1008,6 +1013,8 @@ namespace Common.BaseObject
             if (this.table != bindTable)
             {
                 this.table = bindTable;
+                // The new table has no handlers yet.
+                this.Registred = false;
 
                 Register();
             }
@@ -1223,9 +1230,9 @@ namespace Common.BaseObject
         {
             if (this.LinearPrimarys)
             {
-                // Linear keys are the row count plus one, for example 3 rows give 4. After deletes
-                // this can repeat a key that is already in use.
-                return this.table.Rows.Count + 1;
+                // Linear keys follow the largest key in use, for example 1, 2 and 5 give 6, so a
+                // key freed by a delete is not handed out while a larger one is still in use.
+                return BaseRowList.Cast<TBaseDataRow>().Select(o => o.PrimaryKey).DefaultIfEmpty(0).Max() + 1;
             }
             else
                 return TDataRowHelper.GetNextPrimaryKey();
@@ -1344,21 +1351,19 @@ namespace Common.BaseObject
             TransTable.QuickSearch = this.QuickSearch;
             TransTable.DescendingSortOrder = this.DescendingSortOrder;
             TransTable.RelationAction = this.RelationAction;
-            // TransTable.SyncFlagg is still the default of the new transport object at this point.
-            // It is set from OutgoingSyncFlagg1 only further down, so these checks see that
-            // default value.
-            if (TransTable.SyncFlagg != Constants.enSyncFlagg.Delete)
+            // TransTable.SyncFlagg is set from OutgoingSyncFlagg1 only further down, so these
+            // checks read the outgoing flag itself.
+            if (OutgoingSyncFlagg1 != Constants.enSyncFlagg.Delete)
                 TransTable.TransportColumns = BaseColumnList.PackObjects();
 
 
 
-            if (TransTable.SyncFlagg != Constants.enSyncFlagg.Delete)
+            if (OutgoingSyncFlagg1 != Constants.enSyncFlagg.Delete)
             {
                 
 
-                // A key column that is unknown or local only leaves a null entry in
-                // PrimaryKeyColumns. The array length always equals table.PrimaryKey.Length.
-                TransTable.PrimaryKeyColumns = new TTransportDataColumn[table.PrimaryKey.Length];
+                // A key column that is unknown or local only is left out of PrimaryKeyColumns.
+                var keyColumns = new List<TTransportDataColumn>();
                 for (int i = 0; i < table.PrimaryKey.Length; i++)
                 {
                     DataColumn curKey = table.PrimaryKey[i];
@@ -1367,10 +1372,11 @@ namespace Common.BaseObject
                     {
                         if (col.Location == Constants.enLocation.Both || col.Location == Constants.enLocation.Remote)
                         {
-                            TransTable.PrimaryKeyColumns[i] = col.Pack();
+                            keyColumns.Add(col.Pack());
                         }
                     }
                 }
+                TransTable.PrimaryKeyColumns = keyColumns.ToArray();
 
 
 

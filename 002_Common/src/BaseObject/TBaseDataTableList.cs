@@ -43,9 +43,9 @@ namespace Common.BaseObject
                 if (IsolateVIEW(baseTable.PhysicalTableName) == IsolateVIEW(row.ParentBaseDataTable.PhysicalTableName))
                 {
                     baseTable.SyncRow(row);
-                    // Only the view's name is upper-cased before the VIEW split. "VIEW" must
-                    // therefore already be upper case in the table name.
-                    var synctbl = this.Values.Where(o => o.IsViewTable && IsolateVIEW(o.table.TableName.ToUpper()) == row.ParentBaseDataTable.PhysicalTableName.ToUpper()).FirstOrDefault();
+                    // Both names are upper-cased and stripped of their VIEW suffix before they are
+                    // compared.
+                    var synctbl = this.Values.Where(o => o.IsViewTable && IsolateVIEW(o.table.TableName.ToUpper()) == IsolateVIEW(row.ParentBaseDataTable.PhysicalTableName.ToUpper())).FirstOrDefault();
                     if (synctbl != null)
                     {
                         synctbl.SyncRow(row);

@@ -538,7 +538,7 @@ namespace Common.BaseSession
 					string key = mandantSetting[0];
 					object value = null;
 
-					string[] typeValue = mandantSetting[1].Split(new string[] { DELIMITER_TYPE_VALUE }, StringSplitOptions.None);
+					string[] typeValue = mandantSetting[1].Split(new string[] { DELIMITER_TYPE_VALUE }, 2, StringSplitOptions.None);
 					if (typeValue[1] != NULL)
 					{
 						if (typeValue[0] == typeof(Int64).AssemblyQualifiedName)

@@ -41,7 +41,7 @@ namespace Common.BaseSession
         #region Add
         public TBaseSession Add(string Username, string Password, enAuthState authState, EnSessionType sessionType, int LanguageId, int? Mandant = null, string Scope = "")
         {
-            lock (this)
+            lock (lockvar)
             {
                 /// neue Session holen
                 TBaseSession newSession = New(Scope);
@@ -78,7 +78,7 @@ namespace Common.BaseSession
             {
                 foreach (TBaseSession session in Values)
                 {
-                    if (session.AuthInfo.Username == Username && session != ownSession)
+                    if (session.AuthInfo?.Username == Username && session != ownSession)
                     {
                         /// Gefunden
                         return session;

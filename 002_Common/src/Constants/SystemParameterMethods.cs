@@ -38,13 +38,13 @@ namespace Common.Constants
         private static bool MinBetween(string input, int min, int max, out string infoText)
         {
             infoText = $"Der Eingabewert muss einer ganzen Zahl zwischen {min} und {max} Minuten entsprechen.";
-            return FloatBetween(input, min, max, out _);
+            return IntBetween(input, min, max, out _);
         }
 
         private static bool DaysBetween(string input, int min, int max, out string infoText)
         {
             infoText = $"Der Eingabewert muss einer ganzen Zahl zwischen {min} und {max} Tagen entsprechen.";
-            return FloatBetween(input, min, max, out _);
+            return IntBetween(input, min, max, out _);
         }
 
         private static bool ValidBool(string input, out string infoText)

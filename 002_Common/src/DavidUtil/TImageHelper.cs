@@ -22,7 +22,11 @@ namespace DavidUtil
             while (size > MaxKb * 1024L && result.Width > 1 && result.Height > 1)
             {
                 double factor = Math.Min(0.9, Math.Sqrt(MaxKb * 1024.0 / size));
-                result = new Bitmap(result, Math.Max(1, (int)(result.Width * factor)), Math.Max(1, (int)(result.Height * factor)));
+                Image smaller = new Bitmap(result, Math.Max(1, (int)(result.Width * factor)), Math.Max(1, (int)(result.Height * factor)));
+                // Zwischenstufen werden freigegeben, das Ausgangsbild gehört dem Aufrufer.
+                if (result != Source)
+                    result.Dispose();
+                result = smaller;
                 size = JpegSize(result);
             }
 

@@ -52,8 +52,14 @@ namespace CommonFramework.Kamera
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
             // The image is scaled down to about 256 KB. A response that is not an image makes the
-            // Bitmap constructor throw.
-            return new KameraOutputData((Bitmap)TImageHelper.ScaleDownToKb(new Bitmap(request.GetResponse().GetResponseStream()), 256));            
+            // Bitmap constructor throw. The response and the unscaled photo are released here; an
+            // image that needs no scaling is copied, as it must not outlive its stream.
+            using (WebResponse response = request.GetResponse())
+            using (Bitmap photo = new Bitmap(response.GetResponseStream()))
+            {
+                Image scaled = TImageHelper.ScaleDownToKb(photo, 256);
+                return new KameraOutputData(scaled == photo ? new Bitmap(photo) : (Bitmap)scaled);
+            }
         }
 
     }

@@ -48,8 +48,11 @@ namespace CommonFramework.Kamera
                 string auth = Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(Benutzer + ":" + Passwort));
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
-            // No scaling is done here, so large camera images are stored at full size.
-            return new KameraOutputData(new Bitmap(request.GetResponse().GetResponseStream()));
+            // No scaling is done here, so large camera images are stored at full size. The photo is
+            // copied, so the response can be released here.
+            using (WebResponse response = request.GetResponse())
+            using (Bitmap photo = new Bitmap(response.GetResponseStream()))
+                return new KameraOutputData(new Bitmap(photo));
         }
     }
 }
