@@ -172,15 +172,14 @@ namespace Tests
 
         private Process Mono(string Exe, string Args)
         {
-            var Info = new ProcessStartInfo("mono", $"\"{Exe}\" {Args}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            // Output is not redirected: Mono closes a disposed process's pipes while their readers still read them,
+            // and those then take from whatever file or socket gets the descriptor next.
+            var Info = new ProcessStartInfo("mono", $"\"{Exe}\" {Args}") { UseShellExecute = false };
             Info.EnvironmentVariables["HOME"] = Home;
             Info.EnvironmentVariables["MONO_IOMAP"] = "all";
             if (Culture != null)
                 Info.EnvironmentVariables["LANG"] = Info.EnvironmentVariables["LC_ALL"] = Culture;
-            var Process = System.Diagnostics.Process.Start(Info);
-            Process.BeginOutputReadLine();
-            Process.BeginErrorReadLine();
-            return Process;
+            return System.Diagnostics.Process.Start(Info);
         }
 
         private bool Listening()
