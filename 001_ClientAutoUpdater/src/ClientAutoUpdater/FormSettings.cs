@@ -130,12 +130,12 @@ namespace ClientAutoUpdater
 
                 if (Config.IsServerUrlValid)
                 {
-                    var RunstateOflline = Config.IsRunstateOffline;
+                    var RunstateOffline = Config.IsRunstateOffline;
                     var ServerIsOfflineServer = Config.IsServerOfflineInstallation;
 
                     // The server kind must match the configured runstate: an offline server only
                     // in offline mode, an online server only otherwise.
-                    if (ServerIsOfflineServer == RunstateOflline)
+                    if (ServerIsOfflineServer == RunstateOffline)
                         IsReady = true;
                     else
                         ErrorText = Translator.Translate(ServerIsOfflineServer
@@ -405,19 +405,19 @@ namespace ClientAutoUpdater
         private void bChooseDir_Click(object sender, EventArgs e)
         {
             var Runstate = GetRunstate(sender as Button);
-            using (var FBD = new CommonOpenFileDialog())
+            using (var FolderDialog = new CommonOpenFileDialog())
             {
-                FBD.IsFolderPicker = true;
+                FolderDialog.IsFolderPicker = true;
 
                 // Starts the picker in the default parent folder, but only when that folder
                 // exists.
                 if (Directory.Exists(@"C:\selririo\"))
-                    FBD.InitialDirectory = @"C:\selririo\";
+                    FolderDialog.InitialDirectory = @"C:\selririo\";
 
                 // Cancelling leaves the configured folder unchanged.
-                if (FBD.ShowDialog() == CommonFileDialogResult.Ok)
+                if (FolderDialog.ShowDialog() == CommonFileDialogResult.Ok)
                 {
-                    Config.SetDirectory(Runstate, FBD.FileName);
+                    Config.SetDirectory(Runstate, FolderDialog.FileName);
                     ConfigToUi();
                 }
             }
