@@ -353,16 +353,16 @@ namespace ClientAutoUpdater
             this.CurrentStage = Next;
         }
 
-        private bool CloseProcess(Process CloseProcess)
+        private bool CloseProcess(Process process)
         {
             bool result = false;
 
             try
             {
-                if (!CloseProcess.HasExited)
+                if (!process.HasExited)
                 {
-                    CloseProcess.Kill();
-                    CloseProcess.Dispose();
+                    process.Kill();
+                    process.Dispose();
                     this.Delay(250);
                 }
                 result = true;
@@ -397,7 +397,7 @@ namespace ClientAutoUpdater
 
                 try
                 {
-                    collectedProcess = collectedProcess.Where(o => !o.HasExited).ToArray().ToList();
+                    collectedProcess = collectedProcess.Where(o => !o.HasExited).ToList();
                 }
                 catch (Exception Ex)
                 {
@@ -413,7 +413,7 @@ namespace ClientAutoUpdater
 
             try
             {
-                result = result.Where(o => !o.HasExited).ToArray().ToList();
+                result = result.Where(o => !o.HasExited).ToList();
             }
             catch (Exception Ex)
             {
@@ -529,7 +529,7 @@ namespace ClientAutoUpdater
 
             try
             {
-                DirectoryInfo test = new DirectoryInfo(localFilePath);
+                new DirectoryInfo(localFilePath);
             }
             catch
             {
@@ -702,17 +702,17 @@ namespace ClientAutoUpdater
 
         private void FileDownload_ProgressChanged(object Obj, DownloadProgressChangedEventArgs Args, int CurrentPackage, int PackageCount)
         {
-            long CurrentKB = 0, KBs = 0;
+            long DownloadedBytes = 0, TotalBytes = 0;
             int Percentage = 0;
             if (Args != null)
             {
-                CurrentKB = Args.DownloadedSize;
-                KBs = Args.TotalSize;
+                DownloadedBytes = Args.DownloadedSize;
+                TotalBytes = Args.TotalSize;
                 Percentage = Args.PercentDone;
             }
 
             this.UpdateProgressBars(DownloadValue: CurrentPackage);
-            this.UpdateDownloadText(CurrentPackage, PackageCount, CurrentKB, KBs, Percentage);
+            this.UpdateDownloadText(CurrentPackage, PackageCount, DownloadedBytes, TotalBytes, Percentage);
         }
 
         private void DeletePackages()
@@ -777,7 +777,7 @@ namespace ClientAutoUpdater
                     .Distinct()
                     .SelectMany(o => this.GetParentDirectories(o))
                     .Distinct()
-                    .ToArray().OrderByDescending(o => o.Length).ToArray();
+                    .OrderByDescending(o => o.Length).ToArray();
 
                 List<string> deletedDirectories = new List<string>(possibleDirectories.Length);
                 foreach (var item in possibleDirectories)
@@ -854,17 +854,17 @@ namespace ClientAutoUpdater
                 var elemFileInfo = doc.Root.Elements().FirstOrDefault(o => "FileInfo".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase));
                 if (elemFileInfo != null && elemFileInfo.HasElements)
                 {
-                    var elemPackage = elemFileInfo.Elements().Where(o => "Package".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase)).ToArray()
+                    var elemPackage = elemFileInfo.Elements().Where(o => "Package".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase))
                         .Where(o => o.HasAttributes)
                         .ToDictionary(o => o, o => o.Attributes().FirstOrDefault(a => "Name".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase)))
-                        .Where(o => o.Value != null && packageName.Trim().Equals(o.Value.Value.ToString().Trim(), StringComparison.InvariantCultureIgnoreCase))
+                        .Where(o => o.Value != null && packageName.Trim().Equals(o.Value.Value.Trim(), StringComparison.InvariantCultureIgnoreCase))
                         .Select(o => o.Key).FirstOrDefault();
                     if (elemPackage != null)
                         result = GetPathsFromElement(elemPackage, this.GetClientDirectory()).ToArray();
                 }
             }
 
-            return result.ToArray();
+            return result;
         }
 
         private IEnumerable<string> GetPathsFromElement(XElement DirectoryElement, string ContainingFolder)
@@ -873,7 +873,6 @@ namespace ClientAutoUpdater
             {
                 foreach (var item in DirectoryElement.Elements())
                 {
-                    var name = item.Name;
                     var nameAttr = item.Attributes().FirstOrDefault(o => "Name".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase));
                     if (nameAttr != null)
                     {
@@ -984,15 +983,15 @@ namespace ClientAutoUpdater
 
                 Log("Start updating package info.");
                 
-                bool adder = true, remover = true;
+                bool packagesAdded = true, packagesRemoved = true;
                 var elemFileInfo = doc.Root.Elements().FirstOrDefault(o => "FileInfo".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase));
                 if (elemFileInfo != null && elemFileInfo.HasElements)
                 {
                     this.MergePackagesInLog(elemFileInfo);
-                    remover = this.RemovePackagesFromLog(elemFileInfo);
-                    adder = this.AddPackagesToLog(elemFileInfo);
+                    packagesRemoved = this.RemovePackagesFromLog(elemFileInfo);
+                    packagesAdded = this.AddPackagesToLog(elemFileInfo);
                 }
-                Log("Updating package info successfull: {0}", adder && remover ? "Yes" : "No");
+                Log("Updating package info successfull: {0}", packagesAdded && packagesRemoved ? "Yes" : "No");
 
                 try
                 {
@@ -1118,8 +1117,8 @@ namespace ClientAutoUpdater
                             case "Folder":
                                 {
                                     var path = string.IsNullOrWhiteSpace(directory) ? Path.Combine(this.Config.ClientDirectory, name) : Path.Combine(this.Config.ClientDirectory, directory, name);
-                                    string newContainigFolder = string.IsNullOrWhiteSpace(directory) ? name : Path.Combine(directory, name);
-                                    this.RemoveNonExistingEntries(xContent, newContainigFolder);
+                                    string newContainingFolder = string.IsNullOrWhiteSpace(directory) ? name : Path.Combine(directory, name);
+                                    this.RemoveNonExistingEntries(xContent, newContainingFolder);
                                     if (!Directory.Exists(path))
                                         xContent.Remove();
                                 }
@@ -1269,7 +1268,7 @@ namespace ClientAutoUpdater
                 {
                     var newFilePaths = exeFiles.Select(o => o.FullName.Replace(packageFolder, clientFolder)).ToArray();
                     var potProcesses = this.GetRunningProcesses(exeFiles.Select(o => Path.GetFileNameWithoutExtension(o.FullName)).ToArray());
-                    List<Process> lstPotProcesses = new List<Process>(potProcesses.Count);
+                    List<Process> lstMatchingProcesses = new List<Process>(potProcesses.Count);
                     for (int i = 0; i < potProcesses.Count; i++)
                     {
                         var process = potProcesses[i];
@@ -1287,16 +1286,16 @@ namespace ClientAutoUpdater
                         }
 
                         if(match)
-                            lstPotProcesses.Add(process);
+                            lstMatchingProcesses.Add(process);
 
                     }
 
-                    if (lstPotProcesses.Any())
+                    if (lstMatchingProcesses.Any())
                     {
-                        Log(@"Problematic processes running: {0}", lstPotProcesses.Count);
+                        Log(@"Problematic processes running: {0}", lstMatchingProcesses.Count);
 
                         List<Process> lstUnclosedProcesses = new List<Process>();
-                        foreach (var process in lstPotProcesses)
+                        foreach (var process in lstMatchingProcesses)
                         {
                             if (!this.CloseProcess(process))
                                 lstUnclosedProcesses.Add(process);
@@ -1378,34 +1377,34 @@ namespace ClientAutoUpdater
 
         private void EvaluateVersionTexts()
         {
-            var updateAvailable = false;
+            var isUpToDate = false;
 
             this.Config.ClearServerVersionCache();
             this.Config.CurrentVersion = this.GetClientVersion();
 
-            string serverV = this.Config.ServerVersion;
+            string serverVersion = this.Config.ServerVersion;
 
-            Log(@"Literal versions:{0}Client: ""{1}""{0}Server: ""{2}""", Environment.NewLine, this.Config.CurrentVersion, serverV);
+            Log(@"Literal versions:{0}Client: ""{1}""{0}Server: ""{2}""", Environment.NewLine, this.Config.CurrentVersion, serverVersion);
 
             this.Config.ClientPackages = SplitParts(this.Config.CurrentVersion);
 
-            if (!string.IsNullOrWhiteSpace(serverV) && this.Config.ServerPackages.Any())
+            if (!string.IsNullOrWhiteSpace(serverVersion) && this.Config.ServerPackages.Any())
             {
                 if (this.Config.ClientPackages.Any())
                 {
                     this.Config.CurrentVersion = JoinParts(this.Config.ClientPackages);
-                    Log(@"Sorted versions:{0}Client: ""{1}""{0}Server: ""{2}""", Environment.NewLine, this.Config.CurrentVersion, serverV);
+                    Log(@"Sorted versions:{0}Client: ""{1}""{0}Server: ""{2}""", Environment.NewLine, this.Config.CurrentVersion, serverVersion);
 
-                    updateAvailable = string.Equals(this.Config.CurrentVersion, serverV, StringComparison.InvariantCultureIgnoreCase);
+                    isUpToDate = string.Equals(this.Config.CurrentVersion, serverVersion, StringComparison.InvariantCultureIgnoreCase);
                 }
                 else
                 {
                     Log("The client seems to be uninstalled.");
                 }
 
-                Log("Client is up to date: {0}", updateAvailable ? "Yes" : "No");
+                Log("Client is up to date: {0}", isUpToDate ? "Yes" : "No");
 
-                if (updateAvailable)
+                if (isUpToDate)
                     this.CurrentStage = EnumUpdateStage.PostProcessing;
                 else
                     this.CurrentStage = EnumUpdateStage.SaveConfigs;
@@ -1478,16 +1477,16 @@ namespace ClientAutoUpdater
             Application.DoEvents();
         }
 
-        private void UpdateDownloadText(int CurrentPackage, int PackageCount, long CurrentKB, long KBCount, int Percentage)
+        private void UpdateDownloadText(int CurrentPackage, int PackageCount, long DownloadedBytes, long TotalBytes, int Percentage)
         {
-            if(CurrentPackage == 0 || PackageCount == 0 || CurrentKB == 0 || KBCount == 0 || CurrentKB == KBCount || Percentage == 0 || this.CurrentStage != EnumUpdateStage.LoadPackages)
+            if(CurrentPackage == 0 || PackageCount == 0 || DownloadedBytes == 0 || TotalBytes == 0 || DownloadedBytes == TotalBytes || Percentage == 0 || this.CurrentStage != EnumUpdateStage.LoadPackages)
             {
                 this.lPackageDownload.Text = this.strDownload;
             }
             else
             {
                 string pattern = Translator.Translate(@"(Paket {0}/{1}: {2}/{3} KB, {4} %)");
-                this.lPackageDownload.Text = this.strDownload + " " + String.Format(pattern, CurrentPackage, PackageCount, CurrentKB / 1_024, KBCount / 1_024, Percentage);
+                this.lPackageDownload.Text = this.strDownload + " " + String.Format(pattern, CurrentPackage, PackageCount, DownloadedBytes / 1_024, TotalBytes / 1_024, Percentage);
             }
             this.lPackageDownload.Refresh();
         }
@@ -1498,7 +1497,7 @@ namespace ClientAutoUpdater
 
             #region Controlls
 
-            var vStages = new EnumUpdateStage[]
+            var preparationStages = new EnumUpdateStage[]
             {
                 EnumUpdateStage.Start,
                 EnumUpdateStage.Preparation,
@@ -1506,14 +1505,14 @@ namespace ClientAutoUpdater
                 EnumUpdateStage.InputAdditionalConfig
             };
 
-            int index = vStages.ToList().IndexOf(stage);
-            this.pbPreparation.Maximum = vStages.Length;
-            this.pbPreparation.Value = index >= 0 ? index : (stage <= vStages.Min() ? 0 : this.pbPreparation.Maximum);
+            int index = preparationStages.ToList().IndexOf(stage);
+            this.pbPreparation.Maximum = preparationStages.Length;
+            this.pbPreparation.Value = index >= 0 ? index : (stage <= preparationStages.Min() ? 0 : this.pbPreparation.Maximum);
 
-            int heightfactor = vStages.Contains(stage) || stage == EnumUpdateStage.Undefined ? 100 : 294;
-            this.MinimumSize = new Size(this.Width, heightfactor);
+            int formHeight = preparationStages.Contains(stage) || stage == EnumUpdateStage.Undefined ? 100 : 294;
+            this.MinimumSize = new Size(this.Width, formHeight);
             this.MaximumSize = this.MinimumSize;
-            this.Height = heightfactor;
+            this.Height = formHeight;
 
             #endregion
             #region Package info
@@ -1670,8 +1669,8 @@ namespace ClientAutoUpdater
             bool result;
             using (var identity = WindowsIdentity.GetCurrent())
             {
-                var prpal = new WindowsPrincipal(identity);
-                result = prpal.IsInRole(WindowsBuiltInRole.Administrator);
+                var principal = new WindowsPrincipal(identity);
+                result = principal.IsInRole(WindowsBuiltInRole.Administrator);
             }
 
             Log("Has administative privileges: {0}", result ? "Yes" : "No");
@@ -1684,16 +1683,16 @@ namespace ClientAutoUpdater
 
         private void RemoveEntriesThemselves()
         {
-            /// Rausschmeißen des einträge, die durch den Autoinstaller selbst entstehen
+            // Rausschmeißen des einträge, die durch den Autoinstaller selbst entstehen
             
             Log("Removing entries in programs and features.");
 
             string SubKey = @"\Installer\Products";
             using (RegistryKey regClasses = Registry.ClassesRoot.OpenSubKey(SubKey, true))
             {
-                foreach (var strProductName in regClasses.GetSubKeyNames())
+                foreach (var strProductKey in regClasses.GetSubKeyNames())
                 {
-                    using (RegistryKey regProduct = regClasses.OpenSubKey(strProductName))
+                    using (RegistryKey regProduct = regClasses.OpenSubKey(strProductKey))
                     {
                         if (regProduct != null)
                         {
@@ -1716,22 +1715,22 @@ namespace ClientAutoUpdater
             Log("Removing deinstallation entries");
 
             string SubKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
-            using (RegistryKey regClasses = Registry.LocalMachine.OpenSubKey(SubKey, true))
+            using (RegistryKey regUninstall = Registry.LocalMachine.OpenSubKey(SubKey, true))
             {
-                foreach (var strProductName in regClasses.GetSubKeyNames())
+                foreach (var strProductKey in regUninstall.GetSubKeyNames())
                 {
-                    using (RegistryKey regProduct = regClasses.OpenSubKey(strProductName))
+                    using (RegistryKey regProduct = regUninstall.OpenSubKey(strProductKey))
                     {
                         var productValue = regProduct.GetValue("DisplayName");
                         var productName = productValue != null ? productValue.ToString() : string.Empty;
                         if (productName.ToLower().Contains("ixmelix.net"))
                         {
-                            using (RegistryKey regInstallUninstall = regClasses.OpenSubKey(strProductName))
+                            using (RegistryKey regInstallUninstall = regUninstall.OpenSubKey(strProductKey))
                             {
                                 if (regInstallUninstall != null)
                                 {
                                     Log(@"Registry-key found: {0}", productName);
-                                    regClasses.DeleteSubKey(strProductName);
+                                    regUninstall.DeleteSubKey(strProductKey);
                                     Log(@"Registry-key deleted.");
                                 }
                             }
@@ -1797,14 +1796,14 @@ namespace ClientAutoUpdater
                 if (Group.Contains("\\"))
                     Group = Group.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
 
-                var DInfo = new DirectoryInfo(PackagePath);
-                var DSAll = DInfo.GetAccessControl(AccessControlSections.Access);
+                var dirInfo = new DirectoryInfo(PackagePath);
+                var dirSecurity = dirInfo.GetAccessControl(AccessControlSections.Access);
 
-                result = SetPermissions(Group, DSAll, rights, InheritanceFlags.None, PropagationFlags.NoPropagateInherit, AccessControlModification.Set) &&
-                          SetPermissions(Group, DSAll, rights, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlModification.Add);
+                result = SetPermissions(Group, dirSecurity, rights, InheritanceFlags.None, PropagationFlags.NoPropagateInherit, AccessControlModification.Set) &&
+                          SetPermissions(Group, dirSecurity, rights, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlModification.Add);
 
                 if (result)
-                    DInfo.SetAccessControl(DSAll);
+                    dirInfo.SetAccessControl(dirSecurity);
             }
             catch (Exception Ex)
             {
@@ -1817,9 +1816,9 @@ namespace ClientAutoUpdater
 
         private bool SetPermissions(string Group, DirectorySecurity DsTarget, FileSystemRights SetRights, InheritanceFlags SetInheritance, PropagationFlags SetPropagation, AccessControlModification SetModification)
         {
-            FileSystemAccessRule vAdd = new FileSystemAccessRule(Group, SetRights, SetInheritance, SetPropagation, AccessControlType.Allow);
+            FileSystemAccessRule accessRule = new FileSystemAccessRule(Group, SetRights, SetInheritance, SetPropagation, AccessControlType.Allow);
             bool Changed;
-            return DsTarget.ModifyAccessRule(SetModification, vAdd, out Changed) && Changed;
+            return DsTarget.ModifyAccessRule(SetModification, accessRule, out Changed) && Changed;
         }
 
         private void DeleteLegacyShortcuts()
@@ -1863,7 +1862,7 @@ namespace ClientAutoUpdater
                 Log("Public shortcut exists.");
                 originFolderSucceed = true;
 
-                this.RefreshShortcuts(publicShortcuts.ToArray());
+                this.RefreshShortcuts(publicShortcuts);
             }
             
             if (originFolderSucceed)
@@ -1883,7 +1882,7 @@ namespace ClientAutoUpdater
                     Log("Private shortcut exists.");
                     desktopFolderSucceed = true;
 
-                    this.RefreshShortcuts(privateShortcuts.ToArray());
+                    this.RefreshShortcuts(privateShortcuts);
                 }
             }
         }
@@ -1918,7 +1917,7 @@ namespace ClientAutoUpdater
             try
             {
                 var publicDir = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory));
-                var publicShortcuts = new List<FileInfo>();
+                var shortcutsToDelete = new List<FileInfo>();
 
                 var privateDir = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
                 if (privateDir.Parent != null)
@@ -1935,7 +1934,7 @@ namespace ClientAutoUpdater
                                 if (!desktop.FullName.Equals(publicDir.FullName))
                                 {
                                     var privateShortcuts = this.GetShortcuts(desktop, false, true).ToArray();
-                                    publicShortcuts.AddRange(privateShortcuts);
+                                    shortcutsToDelete.AddRange(privateShortcuts);
                                 }
                             }
                             else
@@ -1954,7 +1953,7 @@ namespace ClientAutoUpdater
                     }
                 }
 
-                foreach (var item in publicShortcuts)
+                foreach (var item in shortcutsToDelete)
                 {
                     Log("Deleting public shortcut: {0}", item.FullName);
                     try
@@ -2064,7 +2063,7 @@ namespace ClientAutoUpdater
 
         private string GetIcoPath()
         {
-            return Path.Combine(this.Config.ClientDirectory, string.Format("Shortcut_RS{0}_V{1}.ico", (int)this.Config.Runstate, (int)this.Config.ShortcutVersion));
+            return Path.Combine(this.Config.ClientDirectory, string.Format("Shortcut_RS{0}_V{1}.ico", (int)this.Config.Runstate, this.Config.ShortcutVersion));
         }
 
         private void CreateShortcut(string ShortcutFullPath)
@@ -2196,11 +2195,11 @@ namespace ClientAutoUpdater
                 string targetDirName = targetDirInfo.Name.Substring(1, targetDirInfo.Name.Length - 2);
 
                 string SubKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products";
-                using (RegistryKey regClasses = Registry.LocalMachine.OpenSubKey(SubKey, false))
+                using (RegistryKey regProducts = Registry.LocalMachine.OpenSubKey(SubKey, false))
                 {
-                    foreach (var strProductName in regClasses.GetSubKeyNames())
+                    foreach (var strProductKey in regProducts.GetSubKeyNames())
                     {
-                        using (RegistryKey regProduct = regClasses.OpenSubKey(strProductName))
+                        using (RegistryKey regProduct = regProducts.OpenSubKey(strProductKey))
                         {
                             if(regProduct != null)
                             {
@@ -2212,10 +2211,10 @@ namespace ClientAutoUpdater
                                         var displayName = paramDisplayName != null ? paramDisplayName.ToString() : string.Empty;
                                         if (displayName.ToLower().Contains("ixmelix.net"))
                                         {
-                                            var paramModyfiPath = regInstallerProperties.GetValue("ModifyPath");
+                                            var paramModifyPath = regInstallerProperties.GetValue("ModifyPath");
                                             var paramUninstallPath = regInstallerProperties.GetValue("UninstallString");
                                             if (
-                                                (paramModyfiPath != null && paramModyfiPath.ToString().Contains(targetDirName)) ||
+                                                (paramModifyPath != null && paramModifyPath.ToString().Contains(targetDirName)) ||
                                                 (paramUninstallPath != null && paramUninstallPath.ToString().Contains(targetDirName))
                                                 )
                                             {
@@ -2253,7 +2252,7 @@ namespace ClientAutoUpdater
             if (xAppSettings != null && xAppSettings.HasElements)
             {
                 var lstAdds = xAppSettings.Elements().Where(o => "add".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && o.HasAttributes).ToArray();
-                var attrServerUrl = lstAdds.Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "ServerUrl".Equals(a.Value.ToString(), StringComparison.InvariantCultureIgnoreCase)))
+                var attrServerUrl = lstAdds.Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "ServerUrl".Equals(a.Value, StringComparison.InvariantCultureIgnoreCase)))
                     .Select(o => o.FirstOrDefault(a => "value".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase))).Where(o => o != null).FirstOrDefault();
                 if(attrServerUrl != null)
                 {
@@ -2261,7 +2260,7 @@ namespace ClientAutoUpdater
                     Log("New URL: {0}", attrServerUrl.Value);
                 }
 
-                var attrRunstate = lstAdds.Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "runstate".Equals(a.Value.ToString(), StringComparison.InvariantCultureIgnoreCase)))
+                var attrRunstate = lstAdds.Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "runstate".Equals(a.Value, StringComparison.InvariantCultureIgnoreCase)))
                     .Select(o => o.FirstOrDefault(a => "value".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase))).Where(o => o != null).FirstOrDefault();
                 if(attrRunstate != null)
                 {
@@ -2289,7 +2288,7 @@ namespace ClientAutoUpdater
                 if(xDiagnosticsTrace != null && xDiagnosticsTrace.HasElements)
                 {
                     var attrTracePath = xDiagnosticsTrace.Elements().Where(o => "add".Equals(o.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && o.HasAttributes)
-                        .Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "tracePath".Equals(a.Value.ToString(), StringComparison.InvariantCultureIgnoreCase)))
+                        .Select(o => o.Attributes().ToArray()).Where(o => o.Any(a => "key".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase) && "tracePath".Equals(a.Value, StringComparison.InvariantCultureIgnoreCase)))
                         .Select(o => o.FirstOrDefault(a => "value".Equals(a.Name.ToString(), StringComparison.InvariantCultureIgnoreCase))).Where(o => o != null).FirstOrDefault();
                     if(attrTracePath != null)
                     {
@@ -2416,8 +2415,8 @@ namespace ClientAutoUpdater
                         }
                         else
                         {
-                            string oldS = Old != null ? Old.ToString() : string.Empty;
-                            string newS = New != null ? New.ToString() : string.Empty;
+                            string oldS = Old ?? string.Empty;
+                            string newS = New ?? string.Empty;
                             result = oldS != newS;
 
                             string smallerString = new string[] { oldS, newS }.OrderBy(o => o).FirstOrDefault();
@@ -2560,9 +2559,9 @@ namespace ClientAutoUpdater
                         errorMsg += Environment.NewLine + Environment.NewLine + Translator.Translate(this.Error);
 
                     var msgIcon = this.ErrorIsSoft ? MessageBoxIcon.Information : MessageBoxIcon.Error;
-                    var copyLogAnswer = MessageBox.Show(errorMsg, this.Text, MessageBoxButtons.OK, msgIcon);
+                    var answer = MessageBox.Show(errorMsg, this.Text, MessageBoxButtons.OK, msgIcon);
 
-                    if(copyLogAnswer != DialogResult.Cancel)
+                    if(answer != DialogResult.Cancel)
                         this.Close();
                 }
             }
