@@ -16,11 +16,6 @@ namespace ClientAutoUpdater
 {
     internal static class ServerCommunication
     {
-        private const int Ssl3 = 48;
-        private const int Tls = 192;
-        private const int Tls11 = 768;
-        private const int Tls12 = 3072;
-
         #region Private Services
 
         #region ExecuteCustomCommand
@@ -29,10 +24,9 @@ namespace ClientAutoUpdater
         {
             try
             {
-                byte[] ResponseData = null;
                 byte[] RequestData = SerializeToBytes(Command);
 
-                ResponseData = IxmelixInstance.ExecuteCustomCommand(RequestData);
+                byte[] ResponseData = IxmelixInstance.ExecuteCustomCommand(RequestData);
 
                 if (ResponseData != null && ResponseData.Length > 0)
                 {
@@ -128,7 +122,7 @@ namespace ClientAutoUpdater
         /// Fragt die aktuelle Paketversion am Server ab.
         /// </summary>
         /// <returns>
-        /// Client Version.
+        /// Paketversion des Servers.
         /// </returns>
         private static string GetPackageVersion(ClientAutoUpdater.IxmelixWS.Ixmelix IxmelixInstance)
         {
@@ -260,7 +254,7 @@ namespace ClientAutoUpdater
                 {
                     ClientAutoUpdater.IxmelixWS.Ixmelix IxmelixInstance = new ClientAutoUpdater.IxmelixWS.Ixmelix();
                     IxmelixInstance.Url = Config.ServerIxmelixAsmx;
-                    ServicePointManager.SecurityProtocol = (SecurityProtocolType)(Ssl3 | Tls | Tls11 | Tls12);
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                     ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
                     IxmelixUtil.TSimpleLogger.Log("Request: '{0}'", Request.Name.ToString());
@@ -305,16 +299,16 @@ namespace ClientAutoUpdater
         /// </summary>
         public static Uri MergeUriParts(string Root, string Relative)
         {
-            Uri Root2 = new Uri(Root);
+            Uri RootUri = new Uri(Root);
 
-            if (!string.IsNullOrWhiteSpace(Root2.LocalPath))
+            if (!string.IsNullOrWhiteSpace(RootUri.LocalPath))
             {
-                Relative = (Root2.LocalPath + Relative).Replace("//", "/");
+                Relative = (RootUri.LocalPath + Relative).Replace("//", "/");
             }
 
-            Uri Merged = new Uri(Root2, Relative);
+            Uri Merged = new Uri(RootUri, Relative);
 
-            IxmelixUtil.TSimpleLogger.Log("MergeUriParts: '{0}' + '{1}' = '{2}'", Root.ToString(), Relative.ToString(), Merged.AbsolutePath);
+            IxmelixUtil.TSimpleLogger.Log("MergeUriParts: '{0}' + '{1}' = '{2}'", Root, Relative, Merged.AbsolutePath);
             return Merged;
         }
         #endregion

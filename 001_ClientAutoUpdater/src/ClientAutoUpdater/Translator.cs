@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.Constants;
+using Common.Supervisor.Constants;
 using System.Globalization;
 #endregion
 
@@ -16,226 +17,226 @@ namespace ClientAutoUpdater
         /// Falls eine Übersetzung nicht gefunden wird greifen die Funktionen automatisch auf Deutsch zurück.
         /// Daher muss nicht jeder Eintrag übersetzt werden.
         /// </summary>
-        private static Dictionary<string, Dictionary<int, string>> TranslateDic = new Dictionary<string, Dictionary<int, string>>()
+        private static Dictionary<string, Dictionary<EnumLanguages, string>> TranslateDic = new Dictionary<string, Dictionary<EnumLanguages, string>>()
         {
-            { "Erfolg", new Dictionary<int, string>()
+            { "Erfolg", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Success" }, { 3, "Succès" }
+                    { EnumLanguages.En, "Success" }, { EnumLanguages.Fr, "Succès" }
                 }
             },
-            { "Ihr Client wurde erfolgreich aktualisiert und wird nun gestartet.", new Dictionary<int, string>()
+            { "Ihr Client wurde erfolgreich aktualisiert und wird nun gestartet.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Your client has successfully updated and will now start." }, { 3, "Votre client a été mis à jour avec succès et va maintenant démarrer." }
+                    { EnumLanguages.En, "Your client has successfully updated and will now start." }, { EnumLanguages.Fr, "Votre client a été mis à jour avec succès et va maintenant démarrer." }
                 }
             },
-            { "Der Server konnte nicht kontaktiert werden. Bitte überprüfen Sie ihre Eingaben.", new Dictionary<int, string>()
+            { "Der Server konnte nicht kontaktiert werden. Bitte überprüfen Sie ihre Eingaben.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The server could not be contacted. Please check your entries." }, { 3, "Le serveur n'a pas pu être contacté. S'il vous plaît, vérifiez vos entrées." }
+                    { EnumLanguages.En, "The server could not be contacted. Please check your entries." }, { EnumLanguages.Fr, "Le serveur n'a pas pu être contacté. S'il vous plaît, vérifiez vos entrées." }
                 }
             },
-            { "Fehler", new Dictionary<int, string>()
+            { "Fehler", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Error" }, { 3, "Erreur" }
+                    { EnumLanguages.En, "Error" }, { EnumLanguages.Fr, "Erreur" }
                 }
             },
-            { "<Prozessname unbekannt>", new Dictionary<int, string>()
+            { "<Prozessname unbekannt>", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "<Processname unknown>" }, { 3, "<Nom du processus inconnu>" }
+                    { EnumLanguages.En, "<Processname unknown>" }, { EnumLanguages.Fr, "<Nom du processus inconnu>" }
                 }
             },
-            { "<Prozess ist NULL>", new Dictionary<int, string>()
+            { "<Prozess ist NULL>", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "<Process is NULL>" }, { 3, "<Le processus est nul>" }
+                    { EnumLanguages.En, "<Process is NULL>" }, { EnumLanguages.Fr, "<Le processus est nul>" }
                 }
             },
-            { "Automatischer Updater", new Dictionary<int, string>()
+            { "Automatischer Updater", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Automatic updater" }, { 3, "Mise à jour automatique" }
+                    { EnumLanguages.En, "Automatic updater" }, { EnumLanguages.Fr, "Mise à jour automatique" }
                 }
             },
-            { "Updatevorbereitung", new Dictionary<int, string>()
+            { "Updatevorbereitung", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Update preparation" }, { 3, "Préparation de la mise à jour" }
+                    { EnumLanguages.En, "Update preparation" }, { EnumLanguages.Fr, "Préparation de la mise à jour" }
                 }
             },
-            { "Aufräumen nach der Aktualisierung", new Dictionary<int, string>()
+            { "Aufräumen nach der Aktualisierung", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Cleaning up after update" }, { 3, "Nettoyer après la mise à jour" }
+                    { EnumLanguages.En, "Cleaning up after update" }, { EnumLanguages.Fr, "Nettoyer après la mise à jour" }
                 }
             },
-            { "Einspielen der Pakete", new Dictionary<int, string>()
+            { "Einspielen der Pakete", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Importing packages" }, { 3, "Importez les packages" }
+                    { EnumLanguages.En, "Importing packages" }, { EnumLanguages.Fr, "Importez les packages" }
                 }
             },
-            { "Download neuer Pakete", new Dictionary<int, string>()
+            { "Download neuer Pakete", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Downloading new packages" }, { 3, "Télécharger de nouveaux packages" }
+                    { EnumLanguages.En, "Downloading new packages" }, { EnumLanguages.Fr, "Télécharger de nouveaux packages" }
                 }
             },
-            { "Bestimmung der zu aktualisierenden Pakete", new Dictionary<int, string>()
+            { "Bestimmung der zu aktualisierenden Pakete", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Determining packages to be updated" }, { 3, "Détermination des packages à mettre à jour" }
+                    { EnumLanguages.En, "Determining packages to be updated" }, { EnumLanguages.Fr, "Détermination des packages à mettre à jour" }
                 }
             },
-            { "Es ist leider ein Fehler aufgetreten, der das Update verhinderte.\r\nBitte melden Sie sich bei unserem Support.\r\nAlle nötigen Informationen wurden in ihrer Zwichenablage gespeichert.", new Dictionary<int, string>()
+            { "Es ist leider ein Fehler aufgetreten, der das Update verhinderte.\r\nBitte melden Sie sich bei unserem Support.\r\nAlle nötigen Informationen wurden in ihrer Zwichenablage gespeichert.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Unfortunately, an error occurred that prevented the update.\r\nPlease contact our support.\r\nAll the necessary information has been saved to the clipboard." }, { 3, "Malheureusement, une erreur s'est produite et a empêché la mise à jour.\r\nVeuillez contacter notre support.\r\nToutes les informations nécessaires ont été enregistrées dans votre presse-papiers." }
+                    { EnumLanguages.En, "Unfortunately, an error occurred that prevented the update.\r\nPlease contact our support.\r\nAll the necessary information has been saved to the clipboard." }, { EnumLanguages.Fr, "Malheureusement, une erreur s'est produite et a empêché la mise à jour.\r\nVeuillez contacter notre support.\r\nToutes les informations nécessaires ont été enregistrées dans votre presse-papiers." }
                 }
             },
-            { "Das Update konnte nicht abgeschlossen werden.", new Dictionary<int, string>()
+            { "Das Update konnte nicht abgeschlossen werden.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The update could not be completed." }, { 3, "La mise à jour n'a pas pu être terminée." }
+                    { EnumLanguages.En, "The update could not be completed." }, { EnumLanguages.Fr, "La mise à jour n'a pas pu être terminée." }
                 }
             },
-            { "Bitte schließen Sie die folgenden Anwendungen und klicken Sie dann auf OK: {0}", new Dictionary<int, string>()
+            { "Bitte schließen Sie die folgenden Anwendungen und klicken Sie dann auf OK: {0}", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Please close the following applications and then click OK: {0}" }, { 3, "Veuillez fermer les applications suivantes, puis cliquez sur OK: {0}" }
+                    { EnumLanguages.En, "Please close the following applications and then click OK: {0}" }, { EnumLanguages.Fr, "Veuillez fermer les applications suivantes, puis cliquez sur OK: {0}" }
                 }
             },
-            { "(Paket {0}/{1}: {2}/{3} MB, {4} %)", new Dictionary<int, string>()
+            { "(Paket {0}/{1}: {2}/{3} MB, {4} %)", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "(Package {0}/{1}: {2}/{3} MB, {4} %)" }, { 3, "(Paquet {0}/{1}: {2}/{3} MB, {4} %)" }
+                    { EnumLanguages.En, "(Package {0}/{1}: {2}/{3} MB, {4} %)" }, { EnumLanguages.Fr, "(Paquet {0}/{1}: {2}/{3} MB, {4} %)" }
                 }
             },
-            { "(Paket {0}/{1}: {2}/{3} KB, {4} %)", new Dictionary<int, string>()
+            { "(Paket {0}/{1}: {2}/{3} KB, {4} %)", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "(Package {0}/{1}: {2}/{3} KB, {4} %)" }, { 3, "(Paquet {0}/{1}: {2}/{3} KB, {4} %)" }
+                    { EnumLanguages.En, "(Package {0}/{1}: {2}/{3} KB, {4} %)" }, { EnumLanguages.Fr, "(Paquet {0}/{1}: {2}/{3} KB, {4} %)" }
                 }
             },
-            { "Test-System", new Dictionary<int, string>()
+            { "Test-System", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Test system" }, { 3, "Système de test" }
+                    { EnumLanguages.En, "Test system" }, { EnumLanguages.Fr, "Système de test" }
                 }
             },
-            { "Produktiv-System", new Dictionary<int, string>()
+            { "Produktiv-System", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Productive system" }, { 3, "Système productif" }
+                    { EnumLanguages.En, "Productive system" }, { EnumLanguages.Fr, "Système productif" }
                 }
             },
-            { "Offline Test-System", new Dictionary<int, string>()
+            { "Offline Test-System", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Offline test system" }, { 3, "Système de test hors ligne" }
+                    { EnumLanguages.En, "Offline test system" }, { EnumLanguages.Fr, "Système de test hors ligne" }
                 }
             },
-            { "Offline Produktiv-System", new Dictionary<int, string>()
+            { "Offline Produktiv-System", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Offline productive system" }, { 3, "Système productif hors ligne" }
+                    { EnumLanguages.En, "Offline productive system" }, { EnumLanguages.Fr, "Système productif hors ligne" }
                 }
             },
-            { "Test", new Dictionary<int, string>()
+            { "Test", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Test" }, { 3, "Test" }
+                    { EnumLanguages.En, "Test" }, { EnumLanguages.Fr, "Test" }
                 }
             },
-            { "Produktiv", new Dictionary<int, string>()
+            { "Produktiv", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Productive" }, { 3, "Productif" }
+                    { EnumLanguages.En, "Productive" }, { EnumLanguages.Fr, "Productif" }
                 }
             },
-            { "Offline Test", new Dictionary<int, string>()
+            { "Offline Test", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Offline test" }, { 3, "Test hors ligne" }
+                    { EnumLanguages.En, "Offline test" }, { EnumLanguages.Fr, "Test hors ligne" }
                 }
             },
-            { "Offline", new Dictionary<int, string>()
+            { "Offline", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Offline" }, { 3, "Hors ligne" }
+                    { EnumLanguages.En, "Offline" }, { EnumLanguages.Fr, "Hors ligne" }
                 }
             },
-            { "ändern...", new Dictionary<int, string>()
+            { "ändern...", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "change..." }, { 3, "changer..." }
+                    { EnumLanguages.En, "change..." }, { EnumLanguages.Fr, "changer..." }
                 }
             },
-            { "Einstellungen", new Dictionary<int, string>()
+            { "Einstellungen", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Settings" }, { 3, "Paramètres" }
+                    { EnumLanguages.En, "Settings" }, { EnumLanguages.Fr, "Paramètres" }
                 }
             },
-            { "Wählen Sie bitte für die Installation des ixmelix.net Clients das jeweilige System aus.", new Dictionary<int, string>()
+            { "Wählen Sie bitte für die Installation des ixmelix.net Clients das jeweilige System aus.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Please select the respective system for the installation of the ixmelix.net client." }, { 3, "Veuillez sélectionner le système respectif pour l'installation du client ixmelix.net." }
+                    { EnumLanguages.En, "Please select the respective system for the installation of the ixmelix.net client." }, { EnumLanguages.Fr, "Veuillez sélectionner le système respectif pour l'installation du client ixmelix.net." }
                 }
             },
-            { "Fortfahren?", new Dictionary<int, string>()
+            { "Fortfahren?", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Coninue?" }, { 3, "Continuer?" }
+                    { EnumLanguages.En, "Coninue?" }, { EnumLanguages.Fr, "Continuer?" }
                 }
             },
-            { "Bitte nur bei Verwendung eines Offline-Systems ausführen!", new Dictionary<int, string>()
+            { "Bitte nur bei Verwendung eines Offline-Systems ausführen!", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Please only execute when using an offline system!" }, { 3, "Veuillez exécuter uniquement lorsque vous utilisez un système hors ligne!" }
+                    { EnumLanguages.En, "Please only execute when using an offline system!" }, { EnumLanguages.Fr, "Veuillez exécuter uniquement lorsque vous utilisez un système hors ligne!" }
                 }
             },
-            { "Die Serveradresse konnte nicht automatisch bestimmt werden.\r\nBitte geben Sie diese manuell an.", new Dictionary<int, string>()
+            { "Die Serveradresse konnte nicht automatisch bestimmt werden.\r\nBitte geben Sie diese manuell an.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The server address could not be determined automatically.\r\nPlease enter manually." }, { 3, "L'adresse du serveur n'a pas pu être déterminée automatiquement.\r\nVeuillez la saisir manuellement." }
+                    { EnumLanguages.En, "The server address could not be determined automatically.\r\nPlease enter manually." }, { EnumLanguages.Fr, "L'adresse du serveur n'a pas pu être déterminée automatiquement.\r\nVeuillez la saisir manuellement." }
                 }
             },
-            { "Bestätigen", new Dictionary<int, string>()
+            { "Bestätigen", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Confirm" }, { 3, "Confirmer" }
+                    { EnumLanguages.En, "Confirm" }, { EnumLanguages.Fr, "Confirmer" }
                 }
             },
-            { "Serveradresse:", new Dictionary<int, string>()
+            { "Serveradresse:", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Server address:" }, { 3, "Adresse du serveur:" }
+                    { EnumLanguages.En, "Server address:" }, { EnumLanguages.Fr, "Adresse du serveur:" }
                 }
             },
-            { "Die Angabe, ob der Client eine Offline-Installation sein soll passt nicht zu der Server-Adresse.", new Dictionary<int, string>()
+            { "Die Angabe, ob der Client eine Offline-Installation sein soll passt nicht zu der Server-Adresse.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The specification of whether the client should be an offline installation does not match the server address." }, { 3, "La spécification indiquant si le client doit être une installation hors ligne ne correspond pas à l'adresse du serveur." }
+                    { EnumLanguages.En, "The specification of whether the client should be an offline installation does not match the server address." }, { EnumLanguages.Fr, "La spécification indiquant si le client doit être une installation hors ligne ne correspond pas à l'adresse du serveur." }
                 }
             },
-            { "Fehler beim Aktualisieren der veralteten Pakete.", new Dictionary<int, string>()
+            { "Fehler beim Aktualisieren der veralteten Pakete.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "Error updating the outdated packages." }, { 3, "Erreur lors de la mise à jour des packages obsolètes." }
+                    { EnumLanguages.En, "Error updating the outdated packages." }, { EnumLanguages.Fr, "Erreur lors de la mise à jour des packages obsolètes." }
                 }
             },
-            { "Die aktuellen Paketversionen konnten nicht bei dem Server angefragt werden.", new Dictionary<int, string>()
+            { "Die aktuellen Paketversionen konnten nicht bei dem Server angefragt werden.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The current package versions could not be requested from the server." }, { 3, "Les versions actuelles du package n'ont pas pu être demandées au serveur." }
+                    { EnumLanguages.En, "The current package versions could not be requested from the server." }, { EnumLanguages.Fr, "Les versions actuelles du package n'ont pas pu être demandées au serveur." }
                 }
             },
-            { "Die Konfiguration wurde nicht erfolgreich abgeschlossen.", new Dictionary<int, string>()
+            { "Die Konfiguration wurde nicht erfolgreich abgeschlossen.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The configuration was not completed successfully." }, { 3, "La configuration n'a pas abouti." }
+                    { EnumLanguages.En, "The configuration was not completed successfully." }, { EnumLanguages.Fr, "La configuration n'a pas abouti." }
                 }
             },
-            { "Die Konfiguration ist ungültig.", new Dictionary<int, string>()
+            { "Die Konfiguration ist ungültig.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The configuration is invalid." }, { 3, "La configuration n'est pas valide." }
+                    { EnumLanguages.En, "The configuration is invalid." }, { EnumLanguages.Fr, "La configuration n'est pas valide." }
                 }
             },
-            { "Der Updatevorgang wird beendet, da die Konfiguration unvollständig ist.", new Dictionary<int, string>()
+            { "Der Updatevorgang wird beendet, da die Konfiguration unvollständig ist.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The update process is terminated because the configuration is incomplete." }, { 3, "Le processus de mise à jour est interrompu car la configuration est incomplète." }
+                    { EnumLanguages.En, "The update process is terminated because the configuration is incomplete." }, { EnumLanguages.Fr, "Le processus de mise à jour est interrompu car la configuration est incomplète." }
                 }
             },
-            { "Die ausführbare Client-Datei konnte nicht gefunden werden.", new Dictionary<int, string>()
+            { "Die ausführbare Client-Datei konnte nicht gefunden werden.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The client executable could not be found." }, { 3, "L'exécutable client est introuvable." }
+                    { EnumLanguages.En, "The client executable could not be found." }, { EnumLanguages.Fr, "L'exécutable client est introuvable." }
                 }
             },
-            { "Bei dem ausgewähltem ixmelix.net Server handelt es sich um ein Offline-System.", new Dictionary<int, string>()
+            { "Bei dem ausgewähltem ixmelix.net Server handelt es sich um ein Offline-System.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The selected ixmelix.net server is an offline system." }, { 3, "Le serveur ixmelix.net sélectionné est un système hors ligne." }
+                    { EnumLanguages.En, "The selected ixmelix.net server is an offline system." }, { EnumLanguages.Fr, "Le serveur ixmelix.net sélectionné est un système hors ligne." }
                 }
             },
-            { "Bei dem ausgewähltem ixmelix.net Server handelt es sich nicht um ein Offline-System.", new Dictionary<int, string>()
+            { "Bei dem ausgewähltem ixmelix.net Server handelt es sich nicht um ein Offline-System.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The selected ixmelix.net server is not an offline system." }, { 3, "Le serveur ixmelix.net sélectionné n'est pas un système hors ligne." }
+                    { EnumLanguages.En, "The selected ixmelix.net server is not an offline system." }, { EnumLanguages.Fr, "Le serveur ixmelix.net sélectionné n'est pas un système hors ligne." }
                 }
             },
-            { "Der Updater konnte nicht mit administrativen Rechten gestartet werden.", new Dictionary<int, string>()
+            { "Der Updater konnte nicht mit administrativen Rechten gestartet werden.", new Dictionary<EnumLanguages, string>()
                 {
-                    { 1, "The updater could not be started with administrative rights." }, { 3, "Le programme de mise à jour n'a pas pu être démarré avec les droits d'administration." }
+                    { EnumLanguages.En, "The updater could not be started with administrative rights." }, { EnumLanguages.Fr, "Le programme de mise à jour n'a pas pu être démarré avec les droits d'administration." }
                 }
             },
         };
 
-        private static readonly int LanguageID;
+        private static readonly EnumLanguages LanguageID;
 
         #region Static-Constructor
         static Translator()
@@ -269,7 +270,7 @@ namespace ClientAutoUpdater
 
         public static string Translate(string German)
         {
-            if (LanguageID != 10)
+            if (LanguageID != EnumLanguages.De)
             {
                 return TranslateTarget(German, LanguageID);
             }
@@ -282,7 +283,7 @@ namespace ClientAutoUpdater
         /// </summary>
         /// <param name="German">Der Text auf Deutsch.</param>
         /// <returns>Der übersetzte Text.</returns>
-        private static string TranslateTarget(string German, int TargetLanguage)
+        private static string TranslateTarget(string German, EnumLanguages TargetLanguage)
         {
             if (string.IsNullOrWhiteSpace(German))
             {
@@ -293,16 +294,16 @@ namespace ClientAutoUpdater
 
             if (TranslateDic.ContainsKey(German))
             {
-                Dictionary<int, string> Options = TranslateDic[German];
+                Dictionary<EnumLanguages, string> Options = TranslateDic[German];
 
                 if (Options.ContainsKey(TargetLanguage))
                 {
                     Result = Options[TargetLanguage];
                 }
-                else if (TargetLanguage == 3)
+                else if (TargetLanguage == EnumLanguages.Fr)
                 {
                     //Falls Französisch nicht vorhanden versuchen auf Englisch zu übersetzen...
-                    Result = TranslateTarget(German, 1);
+                    Result = TranslateTarget(German, EnumLanguages.En);
                 }
             }
 
@@ -318,19 +319,19 @@ namespace ClientAutoUpdater
         /// Hilfsmethode um die LanguageID aus der aktuellen Sprache zu bestimmen.
         /// </summary>
         /// <returns>Die LanguageID.</returns>
-        private static int GetLanguageID()
+        private static EnumLanguages GetLanguageID()
         {
             switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.ToLower())
             {
                 case "en":
                 case "us":
-                    return 1;
+                    return EnumLanguages.En;
                 case "fr":
-                    return 3;
+                    return EnumLanguages.Fr;
                 case "de":
-                    return 10;
+                    return EnumLanguages.De;
                 default:
-                    return 10;
+                    return EnumLanguages.De;
             }
         }
     }
