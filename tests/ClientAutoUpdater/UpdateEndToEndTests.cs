@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// U1, U2, U3, U6, U7 end to end: ClientAutoUpdater.exe started as a user starts it, against the
+    /// End to end: ClientAutoUpdater.exe started as a user starts it, against the
     /// update server stand-in (stubs/UpdateServer) that holds packages of the client stand-in
     /// (stubs/ClientApplication), as stubs/make-packages.sh lays them out. Needs an X display.
     /// </summary>
@@ -62,9 +62,9 @@ namespace Tests
         }
 
         [Fact]
-        public void U3_U1_U2_FreshInstall_ThenUpdate_ThenUpToDate()
+        public void FreshInstall_ThenUpdate_ThenUpToDate()
         {
-            // U3: empty folder, every package is installed.
+            // Empty folder, every package is installed.
             Packages("Client_1", "Help_1", "Scan_1");
             var Log = Run("SkipFirstUserInput");
 
@@ -81,7 +81,7 @@ namespace Tests
             Assert.Contains("TargetPath=" + Path.Combine(Client, "ClientApplication.exe"), File.ReadAllText(Path.Combine(Home, "Desktop", "client.lnk")));
             Assert.Single(Clients());
 
-            // U1: the server gets a newer Scan and drops Help; the changed scan config stays.
+            // The server gets a newer Scan and drops Help; the changed scan config stays.
             StopClients();
             string ScanConfig = Path.Combine(Client, "Scan", "IxmelixScanTray.exe.config");
             File.WriteAllText(ScanConfig, "<configuration><!-- geändert --></configuration>");
@@ -95,7 +95,7 @@ namespace Tests
             Assert.Equal("Client_1|Scan_2", PackageInfo().Root.Element("VersionText").Attribute("value").Value);
             Assert.Single(Clients());
 
-            // U2: nothing to load, the client is started again.
+            // Nothing to load, the client is started again.
             StopClients();
             Log = Run("SkipFirstUserInput");
 
@@ -105,7 +105,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U6_InvisibleAndNoClient_InstallWithoutDialogClientOrShortcut()
+        public void InvisibleAndNoClient_InstallWithoutDialogClientOrShortcut()
         {
             // Under a French UI culture Windows Forms looks for satellite assemblies while it starts.
             Culture = "fr_FR.UTF-8";
@@ -124,7 +124,7 @@ namespace Tests
         private static extern int symlink(string Target, string LinkPath);
 
         [Fact]
-        public void U7_PackageTheServerCannotGive_EndsInFailure()
+        public void PackageTheServerCannotGive_EndsInFailure()
         {
             // The server lists Lost_1, but its zip file is gone.
             Packages("Client_1");

@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>U4, U5, U7, U10: the updater's dialogs and its failure path (needs an X display).</summary>
+    /// <summary>The updater's dialogs and its failure path (needs an X display).</summary>
     public class UpdaterDialogTests
     {
         private static T Create<T>(UpdateConfig Config) where T : Form
@@ -48,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U4_SettingsDialog_ShowsFolders_RunstateChoiceSetsFolderAndColour()
+        public void SettingsDialog_ShowsFolders_RunstateChoiceSetsFolderAndColour()
         {
             var Config = ConfigWithFolders();
             using (var Dialog = Create<FormSettingsDirectory>(Config))
@@ -108,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U5_UrlDialog_JoinsAddressAndPort_ChecksServerAndOfflineKind()
+        public void UrlDialog_JoinsAddressAndPort_ChecksServerAndOfflineKind()
         {
             var Config = ConfigWithFolders();
             using (var Dialog = Create<FormSettingsUrl>(Config))
@@ -166,7 +166,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U7_IncompleteConfigWithoutUserInput_EndsWithSoftErrorAndLogFile()
+        public void IncompleteConfigWithoutUserInput_EndsWithSoftErrorAndLogFile()
         {
             using (var Updater = new FormClientAutoUpdater() { Invisible = true })
             {
@@ -182,7 +182,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U12_Preparation_RemovesTheClientsUninstallEntry()
+        public void Preparation_RemovesTheClientsUninstallEntry()
         {
             // Mono keeps this registry in files; the entry's key name differs from its display name.
             const string Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", Entry = "{0F6A1E2B-Client}";
@@ -203,7 +203,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U10_EnglishUiCulture_GivesEnglishDialogTexts()
+        public void EnglishUiCulture_GivesEnglishDialogTexts()
         {
             var Domain = AppDomain.CreateDomain("English", null, AppDomain.CurrentDomain.SetupInformation);
             try
