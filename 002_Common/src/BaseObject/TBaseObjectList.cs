@@ -58,8 +58,7 @@ namespace Common.BaseObject {
             TTrace.Instance.Write();
             TBaseObject Object = this.New(TypeName, disableAspects);
             if (ObjectID == null) {
-                System.Guid objectID = Guid.NewGuid();
-                Object.ObjectID = objectID.ToString();
+                Object.ObjectID = Guid.NewGuid().ToString();
             }
             else {
                 Object.ObjectID = ObjectID;
@@ -221,7 +220,6 @@ namespace Common.BaseObject {
         public void ProcessObjects() {
             TTrace.Instance.Write();
             ArrayList tlist = new ArrayList();
-            tlist.Clear();
             foreach (TBaseObject obj in this.ToArray()) {
                 if (obj != null) {
                     tlist.Add(obj);
@@ -432,8 +430,7 @@ namespace Common.BaseObject {
 
         public TTransportGuiObject this[string Name] {
             get {
-                var found = SortedChildren.FirstOrDefault(o => o.Name == Name);
-                return found;
+                return SortedChildren.FirstOrDefault(o => o.Name == Name);
             }
         }
         public TTransportGuiObject[] SortedChildren {
@@ -471,22 +468,22 @@ namespace Common.BaseObject {
             result.NodeType = (enGuiNodeType)reader.ReadByte();
             result.Name = reader.ReadString();
             result.FilePath = reader.ReadString();
-            byte valueType = (byte)reader.ReadByte();
+            byte valueType = reader.ReadByte();
             if (valueType == 1) {
-                result.Value = (string)reader.ReadString();
+                result.Value = reader.ReadString();
             }
             if (valueType == 2) {
-                result.Value = (int)reader.ReadInt32();
+                result.Value = reader.ReadInt32();
             }
             if (valueType == 3) {
-                result.Value = (bool)reader.ReadBool();
+                result.Value = reader.ReadBool();
             }
             result.SyncFlagg = (enSyncFlagg)reader.ReadByte();
             result.Location = (enLocation)reader.ReadByte();
-            ushort chiLdCount = reader.ReadUInt16();
-            if (chiLdCount > 0) {
-                result.ChildList = new TTransportGuiObject[chiLdCount];
-                for (int i = 0; i < chiLdCount; i++) {
+            ushort childCount = reader.ReadUInt16();
+            if (childCount > 0) {
+                result.ChildList = new TTransportGuiObject[childCount];
+                for (int i = 0; i < childCount; i++) {
                     result.ChildList[i] = TTransportGuiObject.Deserialize(reader);
                 }
             }
@@ -514,17 +511,17 @@ namespace Common.BaseObject {
             writer.Write((byte)SyncFlagg);
             writer.Write((byte)Location);
 
-            ushort chiLdCount = 0;
+            ushort childCount = 0;
 
             if (this.ChildList != null) {
-                chiLdCount = (ushort)this.ChildList.Length;
-                writer.Write(chiLdCount);
+                childCount = (ushort)this.ChildList.Length;
+                writer.Write(childCount);
                 for (int i = 0; i < this.ChildList.Length; i++) {
                     this.ChildList[i].Serialize(writer);
                 }
             }
             else {
-                writer.Write(chiLdCount);
+                writer.Write(childCount);
             }
 
         }
@@ -786,13 +783,13 @@ namespace Common.BaseObject {
             TTransportPrintObject result = new TTransportPrintObject();
             int len = reader.ReadInt32();
             result.ReportStream = reader.ReadBytes(len);
-            result.PrinterName = (string)reader.ReadString();
-            result.XPos = (double)reader.ReadDouble();
-            result.YPos = (double)reader.ReadDouble();
-            result.Width = (double)reader.ReadDouble();
-            result.Height = (double)reader.ReadDouble();
-            result.AbsolutePos = (bool)reader.ReadBool();
-            result.EnableScale = (bool)reader.ReadBool();
+            result.PrinterName = reader.ReadString();
+            result.XPos = reader.ReadDouble();
+            result.YPos = reader.ReadDouble();
+            result.Width = reader.ReadDouble();
+            result.Height = reader.ReadDouble();
+            result.AbsolutePos = reader.ReadBool();
+            result.EnableScale = reader.ReadBool();
             return result;
         }
         public void Serialize(AltSerializer writer) {
