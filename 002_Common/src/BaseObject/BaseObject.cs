@@ -382,39 +382,39 @@ namespace Common.BaseObject
 
         public static TTRansportTable Deserialize(AltSerializer reader)
         {
-            TTRansportTable tTTable = new TTRansportTable();
+            TTRansportTable result = new TTRansportTable();
 
-            tTTable.LimitTableSize = reader.ReadBool();
-            tTTable.ForceServerSearch = reader.ReadBool();
-            tTTable.ResetFilter = reader.ReadBool();
-            tTTable.IsViewTable = reader.ReadBool();
-            tTTable.ViewRefenceTableName = reader.ReadString();
-            tTTable.QuickEditMode = reader.ReadBool();
-            tTTable.QuickSearch = reader.ReadBool();
-            tTTable.TableName = reader.ReadString();
-            tTTable.ColumnCount = reader.ReadInt32();
-            tTTable.RowCount = reader.ReadInt32();
-            tTTable.RelationAction = (enRelationAction)reader.ReadByte();
-            tTTable.Location = (enLocation)reader.ReadByte();
-            tTTable.TableSyncCommand = (enTableSyncCommand)reader.ReadByte();
-            tTTable.SyncFlagg = (enSyncFlagg)reader.ReadByte();
-            tTTable.SelectedRowID = reader.ReadInt64();
-            tTTable.SelectedColumn = reader.ReadString();
-            tTTable.DescendingSortOrder = reader.ReadBool();
+            result.LimitTableSize = reader.ReadBool();
+            result.ForceServerSearch = reader.ReadBool();
+            result.ResetFilter = reader.ReadBool();
+            result.IsViewTable = reader.ReadBool();
+            result.ViewRefenceTableName = reader.ReadString();
+            result.QuickEditMode = reader.ReadBool();
+            result.QuickSearch = reader.ReadBool();
+            result.TableName = reader.ReadString();
+            result.ColumnCount = reader.ReadInt32();
+            result.RowCount = reader.ReadInt32();
+            result.RelationAction = (enRelationAction)reader.ReadByte();
+            result.Location = (enLocation)reader.ReadByte();
+            result.TableSyncCommand = (enTableSyncCommand)reader.ReadByte();
+            result.SyncFlagg = (enSyncFlagg)reader.ReadByte();
+            result.SelectedRowID = reader.ReadInt64();
+            result.SelectedColumn = reader.ReadString();
+            result.DescendingSortOrder = reader.ReadBool();
 
             int filterValueCount = reader.ReadInt32();
-            tTTable.FilterValues = new Dictionary<string, FilterValue>();
+            result.FilterValues = new Dictionary<string, FilterValue>();
             for (int i = 0; i < filterValueCount; i++)
             {
                 string column = reader.ReadString();
                 FilterValue value = FilterValue.Unpack(reader);
-                tTTable.FilterValues.Add(column, value);
+                result.FilterValues.Add(column, value);
             }
 
-            tTTable.Deepth = reader.ReadInt32();
+            result.Deepth = reader.ReadInt32();
             if (reader.ReadBool())
             {
-                tTTable.TablePrivileges = TTransportTablePrivileges.Deserialize(reader);
+                result.TablePrivileges = TTransportTablePrivileges.Deserialize(reader);
             }
 
             int columnCount = reader.ReadInt32();
@@ -425,7 +425,7 @@ namespace Common.BaseObject
                 {
                     columns.Add(TTransportDataColumn.Deserialize(reader));
                 }
-                tTTable.TransportColumns = columns.ToArray();
+                result.TransportColumns = columns.ToArray();
             }
 
             int pkColumnCount = reader.ReadInt32();
@@ -436,7 +436,7 @@ namespace Common.BaseObject
                 {
                     pkColumns.Add(TTransportDataColumn.Deserialize(reader));
                 }
-                tTTable.PrimaryKeyColumns = pkColumns.ToArray();
+                result.PrimaryKeyColumns = pkColumns.ToArray();
             }
 
             int rowCount = reader.ReadInt32();
@@ -445,9 +445,9 @@ namespace Common.BaseObject
                 List<TTransportRow> rows = new List<TTransportRow>();
                 for (int i = 0; i < rowCount; i++)
                 {
-                    rows.Add(TTransportRow.Deserialize(reader, tTTable));
+                    rows.Add(TTransportRow.Deserialize(reader, result));
                 }
-                tTTable.TransportRows = rows.ToArray();
+                result.TransportRows = rows.ToArray();
             }
 
             int commandCount = reader.ReadInt32();
@@ -458,18 +458,18 @@ namespace Common.BaseObject
                 {
                     commands.Add(TBaseDataTableTransportCommand.Deserialize(reader));
                 }
-                tTTable.TransportCommands = commands.ToArray();
+                result.TransportCommands = commands.ToArray();
             }
 
-            tTTable.IsSelectFirstRowAfterAutomaticSort = reader.ReadBool();
-            tTTable.PersistentParameterList = reader.ReadString();
-            tTTable.NonpersistentParameterList = reader.ReadString();
-            tTTable.TreeViewMode = reader.ReadBool();
-            tTTable.ShowGroupBox = reader.ReadBool();
-            tTTable.NewButtons = (Dictionary<string, string>)TDavidTransportHelper.DeserializeFromString(reader.ReadString());
-            tTTable.UseRootWahrung = reader.ReadBool();
+            result.IsSelectFirstRowAfterAutomaticSort = reader.ReadBool();
+            result.PersistentParameterList = reader.ReadString();
+            result.NonpersistentParameterList = reader.ReadString();
+            result.TreeViewMode = reader.ReadBool();
+            result.ShowGroupBox = reader.ReadBool();
+            result.NewButtons = (Dictionary<string, string>)TDavidTransportHelper.DeserializeFromString(reader.ReadString());
+            result.UseRootWahrung = reader.ReadBool();
 
-            return tTTable;
+            return result;
         }
 
         public void Serialize(AltSerializer writer)
@@ -802,14 +802,14 @@ namespace Common.BaseObject
         public void UnpackObject(TModulState state)
         {
 
-            foreach (TModulState temp in this)
+            foreach (TModulState existing in this)
             {
-                if (temp.MapName == state.MapName)
+                if (existing.MapName == state.MapName)
                 {
 
-                    temp.AllowSubedit = state.AllowSubedit;
-                    temp.Art = state.Art;
-                    temp.AutoSubedit = state.AutoSubedit;
+                    existing.AllowSubedit = state.AllowSubedit;
+                    existing.Art = state.Art;
+                    existing.AutoSubedit = state.AutoSubedit;
                 }
 
             }
@@ -957,9 +957,9 @@ namespace Common.BaseObject
 
         public TDocCommandModifyDocument CreateModifyCommand()
         {
-            TDocCommandModifyDocument _temp = new TDocCommandModifyDocument();
-            TempModifyCommands.Add(_temp);
-            return _temp;
+            TDocCommandModifyDocument command = new TDocCommandModifyDocument();
+            TempModifyCommands.Add(command);
+            return command;
         }
 
 
@@ -993,31 +993,31 @@ namespace Common.BaseObject
 
         public void SetResourceIDs(IEnumerable<object> ResourceIDs)
         {
-            HashSet<string> setService = new HashSet<string>();
+            HashSet<string> setResource = new HashSet<string>();
             if (ResourceIDs != null)
-                foreach (object listResource in ResourceIDs)
+                foreach (object objResource in ResourceIDs)
                 {
-                    string strService = TConvertHelper.ToString(listResource, string.Empty).Trim();
-                    if (!string.IsNullOrWhiteSpace(strService))
-                        if (!setService.Contains(strService))
-                            setService.Add(strService);
+                    string strResource = TConvertHelper.ToString(objResource, string.Empty).Trim();
+                    if (!string.IsNullOrWhiteSpace(strResource))
+                        if (!setResource.Contains(strResource))
+                            setResource.Add(strResource);
                 }
-            this.ResourceIDs = setService.ToArray();
+            this.ResourceIDs = setResource.ToArray();
             this.ResourceRemoveIDs = this.ResourceRemoveIDs.Where(o => !this.ResourceIDs.Contains(o)).ToArray();
         }
 
         public void SetResourceRemoveIDs(IEnumerable<object> ResourceRemoveIDs)
         {
-            HashSet<string> setService = new HashSet<string>();
+            HashSet<string> setResource = new HashSet<string>();
             if (ResourceRemoveIDs != null)
-                foreach (object listResource in ResourceRemoveIDs)
+                foreach (object objResource in ResourceRemoveIDs)
                 {
-                    string strService = TConvertHelper.ToString(listResource, string.Empty).Trim();
-                    if (!string.IsNullOrWhiteSpace(strService))
-                        if (!setService.Contains(strService))
-                            setService.Add(strService);
+                    string strResource = TConvertHelper.ToString(objResource, string.Empty).Trim();
+                    if (!string.IsNullOrWhiteSpace(strResource))
+                        if (!setResource.Contains(strResource))
+                            setResource.Add(strResource);
                 }
-            this.ResourceRemoveIDs = setService.ToArray();
+            this.ResourceRemoveIDs = setResource.ToArray();
             this.ResourceIDs = this.ResourceIDs.Where(o => !this.ResourceRemoveIDs.Contains(o)).ToArray();
         }
 

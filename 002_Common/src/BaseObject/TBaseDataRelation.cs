@@ -136,7 +136,6 @@ namespace Common.BaseObject
             // The new outgoing flag comes from combining the current flag with the requested one
             // through SyncMatrix; it is not simply overwritten.
             OutgoingSyncFlagg = mat.Transfer(OutgoingSyncFlagg, syncFlagg);
-            mat = null;
         }
 
         #endregion

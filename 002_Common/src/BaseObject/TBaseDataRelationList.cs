@@ -243,11 +243,11 @@ namespace Common.BaseObject
         {
             // A relation is sent only when it has a pending outgoing change, its location is Both
             // or Remote, and neither of its columns is local-only.
-            bool test1 = (rel.OutgoingSyncFlagg != enSyncFlagg.None) &&
+            bool isPendingRemote = (rel.OutgoingSyncFlagg != enSyncFlagg.None) &&
                 ((rel.Location == enLocation.Both) || (rel.Location == enLocation.Remote));
-            bool test2 = (rel.ChildColumn.Location != enLocation.Local) && 
+            bool hasNoLocalColumn = (rel.ChildColumn.Location != enLocation.Local) && 
                 (rel.ParentColumn.Location != enLocation.Local);
-            return test1 && test2;
+            return isPendingRemote && hasNoLocalColumn;
         }
         
         /// <summary>
@@ -260,25 +260,25 @@ namespace Common.BaseObject
             // There are two passes. The first counts matches so the array is sized exactly, and
             // the second fills it. Both passes must use the same check, or the indices no longer
             // line up.
-            Int32 z = 0;
+            Int32 count = 0;
             foreach (TBaseDataRelation curRel in this)
             {
                 if (RelTransportCheck(curRel))
-                    z++;
+                    count++;
             }
             // The result is null, not an empty array, when nothing is to be sent.
-            if (z == 0)
+            if (count == 0)
                 return null;
-            TTransportDataRelation[] ret = new TTransportDataRelation[z];
-            z = 0;
+            TTransportDataRelation[] ret = new TTransportDataRelation[count];
+            count = 0;
             foreach (TBaseDataRelation curRel in this)
             {
                 if (RelTransportCheck(curRel))
                 {
                     // Pack clears each relation's outgoing flag, so relations sent here are not
                     // picked up again on the next call.
-                    ret[z] = curRel.Pack();
-                    z++;
+                    ret[count] = curRel.Pack();
+                    count++;
                 }
             }
             return ret;

@@ -57,15 +57,15 @@ namespace Common.BaseObject
 		{
 			System.Data.DataTable backUpTable = this.ParentBaseDataTable.BackupTable;
 			var keyCols = backUpTable.PrimaryKey;
-			var valueToDelete = backUpTable
+			var oldBackupRow = backUpTable
 				.Rows.Cast<System.Data.DataRow>()
 				.FirstOrDefault(o =>
 					TBaseObject.IsRowNotDeleted(o) &&
 					keyCols.All(c =>
 						this.row.Table.Columns.Contains(c.ColumnName) &&
 						Equals(o[c.ColumnName], this.row[c.ColumnName])));
-			if (valueToDelete != null)
-				backUpTable.Rows.Remove(valueToDelete);
+			if (oldBackupRow != null)
+				backUpTable.Rows.Remove(oldBackupRow);
 			TDataRowHelper.SafeImportRow(backUpTable, this.row);
 		}
 

@@ -84,19 +84,19 @@ namespace Common.BaseObject
                 return;
             }
 			// Reference check stops a row from syncing with itself.
-			TBaseDataRow to = FindByPrimaryKey(sRow.PrimaryKey);
-			if (to != null && !object.ReferenceEquals(sRow,to))
+			TBaseDataRow targetRow = FindByPrimaryKey(sRow.PrimaryKey);
+			if (targetRow != null && !object.ReferenceEquals(sRow,targetRow))
 			{
-				to.SyncRow(sRow);
+				targetRow.SyncRow(sRow);
 			}	
 		}
 
         public TBaseDataRow FindByPrimaryKey(long primaryKey)
         {
-            TBaseDataRow to;
-            if (DictBaseRowList.TryGetValue(primaryKey, out to))
+            TBaseDataRow row;
+            if (DictBaseRowList.TryGetValue(primaryKey, out row))
             {
-                return to;
+                return row;
             }
             return ScanListByPrimaryKey(primaryKey);
         }
@@ -136,13 +136,13 @@ namespace Common.BaseObject
 			   return null;
 			}
             TBaseDataRow row = null;
-            bool isChangedOrDeleted = false;
+            bool isInDict = false;
 
             if ((tblSyncFlagg == enSyncFlagg.Change) || (tblSyncFlagg == enSyncFlagg.Delete))
             {
                 long key = TConvertHelper.ToInt64D(bindRow["ID"], 0);
-                isChangedOrDeleted = DictBaseRowList.TryGetValue(key, out row);
-                if (!isChangedOrDeleted)
+                isInDict = DictBaseRowList.TryGetValue(key, out row);
+                if (!isInDict)
                 {
                     row = FindByPrimaryKey(key);
                 }
@@ -151,7 +151,7 @@ namespace Common.BaseObject
             // sync matrix combines the two.
             TBaseDataRow tRow = row ?? this.Add(null, enLocation.Both);
             tRow.BindDataRow(bindRow);
-            if (!isChangedOrDeleted)
+            if (!isInDict)
             {
                 AddRowToDict(tRow);
             }
@@ -314,7 +314,7 @@ namespace Common.BaseObject
 			return Construct();
 		}
 
-		private TBaseDataRow Import(TBaseDataRow RowToOmport)
+		private TBaseDataRow Import(TBaseDataRow RowToImport)
 		{
 			return null;
 		}

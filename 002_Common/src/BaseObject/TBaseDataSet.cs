@@ -145,7 +145,6 @@ namespace Common.BaseObject
             }
             SyncMatrix matrix = new SyncMatrix();
             OutgoingSyncFlagg = matrix.Transfer(OutgoingSyncFlagg, syncFlagg);
-            matrix = null;
             ProcessFlagg = enProcessFlagg.Process;
         }
 

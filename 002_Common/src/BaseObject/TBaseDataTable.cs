@@ -180,13 +180,13 @@ namespace Common.BaseObject
             if (rows.Count == 0)
                 return null;
             int counter = 0;
-            DataRow[] foreignrows = new DataRow[rows.Count];
+            DataRow[] errorRows = new DataRow[rows.Count];
             foreach (DataRow row in rows)
             {
-                foreignrows[counter] = row;
+                errorRows[counter] = row;
                 counter++;
             }
-            return foreignrows;
+            return errorRows;
         }
 
         public enRowSelectAction RowSelectAction;
@@ -1030,9 +1030,9 @@ namespace Common.BaseObject
 
                 BaseRowList.ClearDict();
             }
-            foreach (System.Data.DataRow my_row in bindTable.Rows)
+            foreach (System.Data.DataRow dataRow in bindTable.Rows)
             {
-                BaseRowList.BindDataRow(my_row, tblSyncFlagg);
+                BaseRowList.BindDataRow(dataRow, tblSyncFlagg);
             }
 
             foreach (System.Data.DataColumn col in bindTable.Columns)
@@ -1300,10 +1300,10 @@ namespace Common.BaseObject
                 // elsewhere or ignored.
                 if (e.Action == DataRowAction.Change)
                 {
-                    TBaseDataRow BRow = BaseRowList.GetBaseDataRow(e.Row);
-                    if (BRow != null)
+                    TBaseDataRow baseRow = BaseRowList.GetBaseDataRow(e.Row);
+                    if (baseRow != null)
                     {
-                        BRow.UpdateSync(Constants.enSyncFlagg.Change);
+                        baseRow.UpdateSync(Constants.enSyncFlagg.Change);
 
                     }
                 }
@@ -1641,7 +1641,7 @@ namespace Common.BaseObject
                                             if(this.FilterValues.ContainsKey(c.ColumnName))
                                             {
                                                 var filterValue = this.FilterValues[c.ColumnName];
-                                                if (this.SelectedColumn.SelectedValue.ToString().ToString().ToLower() != filterValue.Suchtext.ToLower())
+                                                if (this.SelectedColumn.SelectedValue.ToString().ToLower() != filterValue.Suchtext.ToLower())
                                                     this.IncomingColumnChange = true;
                                             }
                                         }
@@ -1716,14 +1716,14 @@ namespace Common.BaseObject
         /// </summary>
         public TBaseDataTableCommand CreateCommand(Common.Constants.enTableCommand Command, bool AddToCommandList = false, TBaseDataColumn Column = null, Common.Constants.enSyncFlagg SyncFlagg = Constants.enSyncFlagg.None, String Value1 = null, String CustParam = null, String DataType = null)
         {
-            TBaseDataTableCommand myValue;
+            TBaseDataTableCommand result;
             if (AddToCommandList && this.CommandList != null)
             {
-               myValue = this.CommandList.Add(Location);
+               result = this.CommandList.Add(Location);
             }
             else
             {
-                myValue = new TBaseDataTableCommand
+                result = new TBaseDataTableCommand
                 {
                     ParentCommandList = null,
                     Table = this,
@@ -1733,13 +1733,13 @@ namespace Common.BaseObject
                     DataType=DataType
                 };
             }
-            myValue.TableCommand = Command;
-            myValue.Column = Column;
-            myValue.SyncFlagg = SyncFlagg;
-            myValue.Value1 = Value1;
-            myValue.CustParam = CustParam;
-            myValue.DataType = DataType;
-            return myValue;
+            result.TableCommand = Command;
+            result.Column = Column;
+            result.SyncFlagg = SyncFlagg;
+            result.Value1 = Value1;
+            result.CustParam = CustParam;
+            result.DataType = DataType;
+            return result;
         }
     }
 }

@@ -228,9 +228,9 @@ namespace Common.BaseObject
         {
             if (transObj == null)
                 return null;
-            TBaseDataTableCommand tbltxtCmd = Add(Constants.enLocation.Local);
-            tbltxtCmd.Unpack(transObj);
-            return tbltxtCmd;
+            TBaseDataTableCommand tblCmd = Add(Constants.enLocation.Local);
+            tblCmd.Unpack(transObj);
+            return tblCmd;
         }
         /// <summary>
         /// Two passes: the first counts Remote and Both commands to size the array, the second

@@ -207,10 +207,10 @@ namespace Common.BaseObject
         }
         public TBaseDataTable Get(DataTable DataTbl)
         {
-            TBaseDataTable v1;
-            if (this.TryGetValue(DataTbl.TableName, out v1))
+            TBaseDataTable value;
+            if (this.TryGetValue(DataTbl.TableName, out value))
             {
-                return v1;
+                return value;
             }
             return null;
         }
@@ -229,11 +229,11 @@ namespace Common.BaseObject
             }
             if (string.Equals(TableName, "Root", StringComparison.CurrentCultureIgnoreCase))
             {
-                var mybaseTable = this.Values.Where(o => o.IsRoot).FirstOrDefault();
-                if (mybaseTable != null)
-                    return mybaseTable;
+                var rootTable = this.Values.Where(o => o.IsRoot).FirstOrDefault();
+                if (rootTable != null)
+                    return rootTable;
             }
-            var basedatatable = ((IEnumerable<KeyValuePair<string, TBaseDataTable>>)this)
+            var basedatatable = this
                 .Where(o => string.Equals(o.Key, TableName, StringComparison.CurrentCultureIgnoreCase))
                 .Select(o => o.Value).FirstOrDefault();
             if (basedatatable != null)
@@ -369,15 +369,15 @@ namespace Common.BaseObject
             // New tables arriving from the other side are not marked as outgoing changes, so they
             // are not echoed back.
             this.OverrideSync = true;
-            var basedatatble = this.Add(transTbl.TableName, null, locProc.UnpackLocation(transTbl.Location));
-            basedatatble.Unpack(transTbl);
+            var baseDataTable = this.Add(transTbl.TableName, null, locProc.UnpackLocation(transTbl.Location));
+            baseDataTable.Unpack(transTbl);
             // The unpacked DataTable also joins the ADO.NET collection. This needs tables to be
             // assigned.
-            if (tables.Contains(basedatatble.table.TableName) == false)
+            if (tables.Contains(baseDataTable.table.TableName) == false)
             {
-                tables.Add(basedatatble.table);
+                tables.Add(baseDataTable.table);
             }
-            return basedatatble;
+            return baseDataTable;
         }
     }
 }

@@ -35,7 +35,6 @@ namespace Common.BaseObject {
 
             SyncMatrix syncMatrix = new SyncMatrix();
             OutgoingSyncFlagg = syncMatrix.Transfer(OutgoingSyncFlagg, syncFlagg);
-            syncMatrix = null;
         }
 
     }

@@ -53,34 +53,34 @@ namespace Common.BaseObject {
         public void GetParts(string s) {
             TablePart = "";
             FieldPart = "";
-            String Temp = "";
-            int x = 0;
+            String part = "";
+            int partIndex = 0;
             for (int i = 0; i < s.Length; i++) {
-                char z = s[i];
-                if (z == '_') {
-                    if (x == 0) {
-                        TablePart = Temp;
+                char ch = s[i];
+                if (ch == '_') {
+                    if (partIndex == 0) {
+                        TablePart = part;
                     }
-                    if (x == 1) {
-                        FieldPart = Temp;
+                    if (partIndex == 1) {
+                        FieldPart = part;
                     }
-                    if (x == 2) {
-                        TypePart = Temp;
+                    if (partIndex == 2) {
+                        TypePart = part;
                     }
-                    Temp = "";
-                    x++;
+                    part = "";
+                    partIndex++;
                 } else {
-                    Temp += z;
+                    part += ch;
                 }
 
             }
             // The last segment has no trailing underscore, so it is assigned here from whatever is
             // left over.
-            if (x == 1) {
-                FieldPart = Temp;
+            if (partIndex == 1) {
+                FieldPart = part;
             }
-            if (x == 2) {
-                TypePart = Temp;
+            if (partIndex == 2) {
+                TypePart = part;
             }
 
         }
@@ -121,11 +121,10 @@ namespace Common.BaseObject {
             catch (Exception) { }
 
             foreach (var subObject in ChildList) {
-                TBaseGuiObject obj = null;
-                obj = subObject.SetText(FieldName, NewValue);
+                TBaseGuiObject found = subObject.SetText(FieldName, NewValue);
 
-                if (obj != null) {
-                    return obj;
+                if (found != null) {
+                    return found;
                 }
             }
             return null;
@@ -177,7 +176,6 @@ namespace Common.BaseObject {
         public bool[] GetReverseColumns(TBaseObject bo) {
             try {
                 if ((Name == "cols") && (Value.ToString() == "BaseListContainer")) {
-                    int i = 0;
                     foreach (TBaseGuiObject childObj in ChildList) {
                         try {
                             TBaseGuiObject reverse = childObj.ChildList.Get("Reverse");
@@ -199,7 +197,6 @@ namespace Common.BaseObject {
                         }
                         catch {
                         }
-                        i++;
                     }
                 }
             }
@@ -208,8 +205,7 @@ namespace Common.BaseObject {
             // This branch never builds an array, so the result is null unless some other overload
             // path returns one. It exists to walk the subtree and apply sort flags.
             foreach (TBaseGuiObject childObj in ChildList) {
-                bool[] res = null;
-                res = childObj.GetReverseColumns(bo);
+                bool[] res = childObj.GetReverseColumns(bo);
                 if (res != null) {
                     return res;
                 }
@@ -241,8 +237,7 @@ namespace Common.BaseObject {
             catch {
             }
             foreach (TBaseGuiObject o in ChildList) {
-                bool[] res = null;
-                res = o.GetReverseColumns();
+                bool[] res = o.GetReverseColumns();
                 if (res != null) {
                     return res;
                 }
@@ -259,28 +254,28 @@ namespace Common.BaseObject {
         /// </summary>
         public TBaseGuiObject GetDiffObject2(TBaseGuiObject Object, bool CopyPoint) {
             TBaseGuiObject diff = null;
-            bool Copy = CopyPoint;
+            bool copyMode = CopyPoint;
             if (Object == null) {
                 return null;
             }
-            if (!Copy && Object.Value != null) {
+            if (!copyMode && Object.Value != null) {
                 diff = new TBaseGuiObject(); diff.Value = Object.Value;
             }
 
-            if (!Copy) {
+            if (!copyMode) {
                 if (NodeType == enGuiNodeType.CopyPoint) {
-                    Copy = true;
+                    copyMode = true;
                 }
             }
 
-            if (Copy && diff == null) {
+            if (copyMode && diff == null) {
                 diff = new TBaseGuiObject();
                 diff.Name = Object.Name;
                 diff.Value = Object.Value;
                 diff.NodeType = Object.NodeType;
             }
 
-            if (Copy) {
+            if (copyMode) {
                 foreach (TBaseGuiObject childObj in Object.ChildList) {
                     TBaseGuiObject diffChildObj = GetDiffObject2(childObj, true);
                     diff.ChildList.Add(enLocation.Both, diffChildObj);
@@ -290,7 +285,7 @@ namespace Common.BaseObject {
                 foreach (TBaseGuiObject childObj in ChildList) {
                     TBaseGuiObject equivalentChildObj = Object.ChildList.Get(childObj.Name);
                     if (equivalentChildObj != null) {
-                        TBaseGuiObject diffChildObj = childObj.GetDiffObject2(equivalentChildObj, Copy);
+                        TBaseGuiObject diffChildObj = childObj.GetDiffObject2(equivalentChildObj, copyMode);
                         if (diffChildObj != null) {
                             if (diff == null) {
                                 diff = new TBaseGuiObject();
@@ -404,16 +399,15 @@ namespace Common.BaseObject {
 
             SyncMatrix syncMatrix = new SyncMatrix();
             OutgoingSyncFlagg = syncMatrix.Transfer(OutgoingSyncFlagg, syncFlagg);
-            syncMatrix = null;
         }
 
 
         public byte[] PackBytes() {
 
             MemoryStream s = new MemoryStream();
-            TTransportGuiObject test = Pack(true);
+            TTransportGuiObject transport = Pack(true);
             BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(s, test);
+            bf.Serialize(s, transport);
             return s.ToArray();
         }
 
@@ -483,9 +477,9 @@ namespace Common.BaseObject {
             };
             CopyParentList.Add(guiObject);
             if (ChildDepth > 0) {
-                int x = ChildDepth - 1;
+                int childDepth = ChildDepth - 1;
                 foreach (TBaseGuiObject child in Original.ChildList) {
-                    Copy(guiObject.ChildList, child, x);
+                    Copy(guiObject.ChildList, child, childDepth);
                 }
             }
             return guiObject;

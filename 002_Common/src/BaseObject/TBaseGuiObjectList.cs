@@ -23,7 +23,7 @@ namespace Common.BaseObject {
 
         public TBaseGuiObject[] SortedChildren {
             get {
-                return this.Cast<TBaseGuiObject>().OrderBy(o => o.Name).ToArray();
+                return this.OrderBy(o => o.Name).ToArray();
 
             }
         }
@@ -56,39 +56,39 @@ namespace Common.BaseObject {
         /// The parent links are set before UpdateSync so that the change can reach the parents.
         /// OverrideSync suppresses the sync for only this one add, and it is reset afterwards.
         /// </summary>
-        public TBaseGuiObject Add(enLocation Location, TBaseGuiObject temp) {
-            temp.ParentList = this;
-            temp.ParentGuiObject = ParentGuiObject;
-            temp.ParentBaseObject = ParentBaseObject;
-            temp.RootBaseObject = RootBaseObject;
+        public TBaseGuiObject Add(enLocation Location, TBaseGuiObject guiObject) {
+            guiObject.ParentList = this;
+            guiObject.ParentGuiObject = ParentGuiObject;
+            guiObject.ParentBaseObject = ParentBaseObject;
+            guiObject.RootBaseObject = RootBaseObject;
 
             if (!OverrideSync) {
-                temp.UpdateSync(enSyncFlagg.Add);
+                guiObject.UpdateSync(enSyncFlagg.Add);
             }
 
             OverrideSync = false;
-            base.Add(temp);
-            temp.Location = Location;
+            base.Add(guiObject);
+            guiObject.Location = Location;
 
-            return temp;
+            return guiObject;
         }
 
         public TBaseGuiObject Add(enLocation Location) {
-            var temp = New();
-            temp.ParentList = this;
-            temp.ParentGuiObject = ParentGuiObject;
-            temp.ParentBaseObject = ParentBaseObject;
-            temp.RootBaseObject = RootBaseObject;
+            var guiObject = New();
+            guiObject.ParentList = this;
+            guiObject.ParentGuiObject = ParentGuiObject;
+            guiObject.ParentBaseObject = ParentBaseObject;
+            guiObject.RootBaseObject = RootBaseObject;
 
             if (!OverrideSync) {
-                temp.UpdateSync(enSyncFlagg.Add);
+                guiObject.UpdateSync(enSyncFlagg.Add);
             }
 
             OverrideSync = false;
-            base.Add(temp);
-            temp.Location = Location;
+            base.Add(guiObject);
+            guiObject.Location = Location;
 
-            return temp;
+            return guiObject;
         }
 
         /// <summary>
@@ -97,27 +97,27 @@ namespace Common.BaseObject {
         /// null, not an empty array, when nothing matches.
         /// </summary>
         public TTransportGuiObject[] PackObjects(bool SetAllAdded) {
-            int z = 0;
+            int count = 0;
             foreach (TBaseGuiObject o in this) {
                 if (SetAllAdded ||
                     ((o.OutgoingSyncFlagg != enSyncFlagg.None) &&
                     ((o.Location == enLocation.Both) ||
                     (o.Location == enLocation.Remote)))) {
-                    z++;
+                    count++;
                 }
             }
-            if (z == 0) {
+            if (count == 0) {
                 return null;
             }
-            TTransportGuiObject[] res = new TTransportGuiObject[z];
-            z = 0;
+            TTransportGuiObject[] res = new TTransportGuiObject[count];
+            count = 0;
             foreach (TBaseGuiObject o in this) {
                 if (SetAllAdded ||
                     ((o.OutgoingSyncFlagg != enSyncFlagg.None) &&
                     ((o.Location == enLocation.Both) ||
                     (o.Location == enLocation.Remote)))) {
-                    res[z] = o.Pack(SetAllAdded);
-                    z++;
+                    res[count] = o.Pack(SetAllAdded);
+                    count++;
                 }
             }
             return res;

@@ -218,8 +218,7 @@ namespace Common.BaseObject
             {
                 return null;
             }
-            var bcol = btbl.GetColumn(col);
-            return bcol;
+            return btbl.GetColumn(col);
         }
 
         /// <summary>
@@ -361,12 +360,12 @@ namespace Common.BaseObject
 
         public DataRow GetSelectedRow(DataTable table)
         {
-            var btable = this.GetSelectedBaseRow(table);
-            if (btable == null)
+            var baseRow = this.GetSelectedBaseRow(table);
+            if (baseRow == null)
             {
                 return null;
             }
-            return btable.row;
+            return baseRow.row;
         }
 
         public TBaseDataRow GetSelectedBaseRow(DataTable table)

@@ -14,9 +14,9 @@ namespace Common.BaseObject {
         /// </summary>
         internal static TTransportModulParameterObject Deserialize(AltSerialize.AltSerializer reader) {
             Dictionary<EnumModulParameter, string> modulParameter = new Dictionary<EnumModulParameter, string>();
-            int cont = reader.ReadInt32();
+            int count = reader.ReadInt32();
 
-            for (int i = 0; i < cont; ++i) {
+            for (int i = 0; i < count; ++i) {
                 EnumModulParameter parameter = (EnumModulParameter)System.Enum.Parse(typeof(EnumModulParameter), reader.ReadString());
                 string value = reader.ReadString();
 
@@ -33,9 +33,9 @@ namespace Common.BaseObject {
         public void Serialize(AltSerialize.AltSerializer writer) {
             writer.Write(modulParameter.Count);
 
-            foreach (KeyValuePair<EnumModulParameter, string> anzeigeParameter in modulParameter) {
-                writer.Write(anzeigeParameter.Key.ToString());
-                writer.Write(anzeigeParameter.Value);
+            foreach (KeyValuePair<EnumModulParameter, string> parameter in modulParameter) {
+                writer.Write(parameter.Key.ToString());
+                writer.Write(parameter.Value);
             }
         }
 

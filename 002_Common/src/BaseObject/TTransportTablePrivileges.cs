@@ -48,7 +48,7 @@ namespace Common.BaseObject
 
         public static TTransportTablePrivileges Deserialize(AltSerializer reader)
         {
-            TTransportTablePrivileges newRow = new TTransportTablePrivileges
+            TTransportTablePrivileges result = new TTransportTablePrivileges
             {
                 Edit = reader.ReadBool(),
                 New = reader.ReadBool(),
@@ -71,7 +71,7 @@ namespace Common.BaseObject
 
             };
 
-            return newRow;
+            return result;
         }
     }
 }
