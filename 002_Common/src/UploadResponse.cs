@@ -67,19 +67,18 @@ namespace Common
                     id = json["id"]?.Value<string>() ?? string.Empty;
                     document_type = json["document_type"]?.Value<string>() ?? string.Empty;
                     note = json["note"]?.Value<string>() ?? string.Empty;
-                    JArray argarrfiles = json["files"]?.Value<JArray>() ?? new JArray();
+                    JArray jsonFiles = json["files"]?.Value<JArray>() ?? new JArray();
 
-                    files = new UploadResponse_File[argarrfiles.Count];
+                    files = new UploadResponse_File[jsonFiles.Count];
 
                     if (files.Length > 0)
                     {
-                        JToken[] arrtokenfiles = argarrfiles.Children().Cast<JToken>().ToArray();
+                        JToken[] fileTokens = jsonFiles.Children().ToArray();
 
-                        for (int i = 0; i < argarrfiles.Count; i++)
+                        for (int i = 0; i < jsonFiles.Count; i++)
                         {
-                            JToken tokenfile = arrtokenfiles[i];
 
-                            files[i] = tokenfile.ToObject<UploadResponse_File>();
+                            files[i] = fileTokens[i].ToObject<UploadResponse_File>();
                         }
                     }
 
@@ -161,19 +160,18 @@ namespace Common
                     id = json["id"]?.Value<string>() ?? string.Empty;
                     document_type = json["document_type"]?.Value<string>() ?? string.Empty;
                     note = json["note"]?.Value<string>() ?? string.Empty;
-                    JArray argarrfiles = json["files"]?.Value<JArray>() ?? new JArray();
+                    JArray jsonFiles = json["files"]?.Value<JArray>() ?? new JArray();
 
-                    files = new UploadResponse_File[argarrfiles.Count];
+                    files = new UploadResponse_File[jsonFiles.Count];
 
                     if (files.Length > 0)
                     {
-                        JToken[] arrtokenfiles = argarrfiles.Children().Cast<JToken>().ToArray();
+                        JToken[] fileTokens = jsonFiles.Children().ToArray();
 
-                        for (int i = 0; i < argarrfiles.Count; i++)
+                        for (int i = 0; i < jsonFiles.Count; i++)
                         {
-                            JToken tokenfile = arrtokenfiles[i];
 
-                            files[i] = tokenfile.ToObject<UploadResponse_File>();
+                            files[i] = fileTokens[i].ToObject<UploadResponse_File>();
                         }
                     }
 

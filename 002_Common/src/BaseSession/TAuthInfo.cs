@@ -259,16 +259,16 @@ namespace Common.BaseSession
 			writer.Write(PermissionInfo == null ? string.Empty : PermissionInfo.ToString());
 			writer.Write(SerializeGlobalParameter());
 			writer.Write(EntAuftragStartTab.HasValue ? EntAuftragStartTab.Value : -1);
-			int viewModelCount = 0;
+			int stateModulCount = 0;
 			if (StateModuls != null)
-				viewModelCount = StateModuls.Count;
-			writer.Write(viewModelCount);
+				stateModulCount = StateModuls.Count;
+			writer.Write(stateModulCount);
 
 			if (StateModuls != null)
 			{
-				foreach (TStateModul viewModel in StateModuls)
+				foreach (TStateModul stateModul in StateModuls)
 				{
-					byte[] data = viewModel.Serialized();
+					byte[] data = stateModul.Serialized();
 					writer.Write(data.Length);
 					writer.Write(data);
 				}
@@ -361,11 +361,11 @@ namespace Common.BaseSession
 			result.EntAuftragStartTab = startTab == -1 ? (int?)null : startTab;
 			#endregion
 			#region Desktop specific
-			int viewModelCount = reader.ReadInt32();
-			if (viewModelCount > 0)
+			int stateModulCount = reader.ReadInt32();
+			if (stateModulCount > 0)
 			{
 				result.StateModuls = new List<TStateModul>();
-				for (int i = 0; i < viewModelCount; i++)
+				for (int i = 0; i < stateModulCount; i++)
 				{
 					int dataSize = reader.ReadInt32();
 					result.StateModuls.Add(TStateModul.Deserialize(reader.ReadBytes(dataSize)));
@@ -466,7 +466,7 @@ namespace Common.BaseSession
 		/// <returns></returns>
 		private string SerializeTranslation()
 		{
-			StringBuilder sbTelematikstatus = new StringBuilder();
+			StringBuilder sbTranslation = new StringBuilder();
 
 			foreach (KeyValuePair<int, string> keyValuePair in this.Translation)
 			{
@@ -476,17 +476,17 @@ namespace Common.BaseSession
 					value = keyValuePair.Value.ToString();
 				}
 
-				if (sbTelematikstatus.Length > 0)
+				if (sbTranslation.Length > 0)
 				{
-					sbTelematikstatus.Append(DELIMITER_SETTINGS);
+					sbTranslation.Append(DELIMITER_SETTINGS);
 				}
 
-				sbTelematikstatus.Append(keyValuePair.Key);
-				sbTelematikstatus.Append(DELIMITER_KEYVALUEPAIR);
-				sbTelematikstatus.Append(value);
+				sbTranslation.Append(keyValuePair.Key);
+				sbTranslation.Append(DELIMITER_KEYVALUEPAIR);
+				sbTranslation.Append(value);
 			}
 
-			return sbTelematikstatus.ToString();
+			return sbTranslation.ToString();
 		}
 
 		/// <summary>

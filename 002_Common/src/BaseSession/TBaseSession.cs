@@ -178,11 +178,10 @@ namespace Common.BaseSession
             {
                 for (int i = 0; i < SessionTrans.TransportObjects.Length; i++)
                 {
-                    TTransportObject tempObject = SessionTrans.TransportObjects[i];
-                    TBaseObject PBaseObj = this.BaseObjectList.UnpackObject(tempObject);
+                    TBaseObject baseObject = this.BaseObjectList.UnpackObject(SessionTrans.TransportObjects[i]);
                     if (EvtObjectArrive != null)
                     {
-                        this.EvtObjectArrive(PBaseObj);
+                        this.EvtObjectArrive(baseObject);
                     }
                 }
             }

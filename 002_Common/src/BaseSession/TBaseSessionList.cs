@@ -164,9 +164,9 @@ namespace Common.BaseSession
         }
 
         #region Add
-        private void Add(TBaseSession SessionClass, string Key)
+        private void Add(TBaseSession Session, string Key)
         {
-            this.Add(Key, SessionClass);
+            this.Add(Key, Session);
         }
         #endregion
     }

@@ -46,7 +46,6 @@ namespace Common.BaseSession
         {
             SyncMatrix syncMatrix = new SyncMatrix();
             OutgoingSyncFlagg = syncMatrix.Transfer(OutgoingSyncFlagg, syncFlagg);
-            syncMatrix = null;
             return 0;
         }
         #endregion

@@ -33,21 +33,21 @@ namespace Common.BaseSupervisor
         {
             // Must match the separator in FromString. A field that contains this text shifts the
             // split and makes parsing fail.
-            string seperator = ";?#+#?;";
+            string separator = ";?#+#?;";
             StringBuilder sb = new StringBuilder();
 
             sb.Append(InternalName);
-            sb.Append(seperator);
+            sb.Append(separator);
             sb.Append(TableName);
-            sb.Append(seperator);
+            sb.Append(separator);
             sb.Append(DisplayName);
-            sb.Append(seperator);
+            sb.Append(separator);
             sb.Append(Description);
-            sb.Append(seperator);
+            sb.Append(separator);
             // The type is written as a number, not by name. Enum.Parse in FromString accepts both
             // forms.
             sb.Append((int)Type); //Hier als int, damit der von int Datentyp lesen kann
-            sb.Append(seperator);
+            sb.Append(separator);
 
             return sb.ToString();
         }
@@ -60,15 +60,15 @@ namespace Common.BaseSupervisor
         {
             if (!string.IsNullOrEmpty(Module))
             {
-                string[] modules = Module.Split(new string[] { ";?#+#?;" }, StringSplitOptions.None);
+                string[] fields = Module.Split(new string[] { ";?#+#?;" }, StringSplitOptions.None);
 
                 // Five fields each followed by the separator give six parts, the last one empty.
                 // For example "a;?#+#?;t;?#+#?;d;?#+#?;x;?#+#?;2;?#+#?;" splits into six parts.
-                if (modules != null && modules.Length == 6)
+                if (fields != null && fields.Length == 6)
                 {
                     // TableName comes from the text and is not looked up again through
                     // TTableModuleMapper.
-                    return new TBaseModule() { InternalName = modules[0], TableName = modules[1], DisplayName = modules[2], Description = modules[3], Type = (enModuleType)Enum.Parse(typeof(enModuleType), modules[4]) };
+                    return new TBaseModule() { InternalName = fields[0], TableName = fields[1], DisplayName = fields[2], Description = fields[3], Type = (enModuleType)Enum.Parse(typeof(enModuleType), fields[4]) };
                 }
 
             }

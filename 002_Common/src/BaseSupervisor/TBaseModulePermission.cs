@@ -63,29 +63,28 @@ namespace Common.BaseSupervisor
             if (!string.IsNullOrEmpty(ModulePermission))
             {
                 string split = "+#?;?#+";
-                string[] strArray = ModulePermission.Split(new string[] { split }, StringSplitOptions.None);
+                string[] fields = ModulePermission.Split(new string[] { split }, StringSplitOptions.None);
                 // Only exactly 12 parts (name plus 11 flags) are accepted; any other count returns
                 // null, including a ModuleName that itself contains the separator.
-                if (strArray != null && strArray.Length == 12)
+                if (fields != null && fields.Length == 12)
                 {
                     // Convert.ToBoolean accepts "True"/"False" in any case, matching what
                     // bool.ToString writes, and throws FormatException on any other text.
-                    TBaseModulePermission m = new TBaseModulePermission()
+                    return new TBaseModulePermission()
                     {
-                        ModuleName = strArray[0],
-                        Choose = Convert.ToBoolean(strArray[1]),
-                        Read = Convert.ToBoolean(strArray[2]),
-                        New = Convert.ToBoolean(strArray[3]),
-                        Edit = Convert.ToBoolean(strArray[4]),
-                        Delete = Convert.ToBoolean(strArray[5]),
-                        Auswertung = Convert.ToBoolean(strArray[6]),
-                        MandantFilter = Convert.ToBoolean(strArray[7]),
-                        MandantSave = Convert.ToBoolean(strArray[8]),
-                        StandortFilter = Convert.ToBoolean(strArray[9]),
-                        ExtendedRights = Convert.ToBoolean(strArray[10]),
-                        Approve = Convert.ToBoolean(strArray[11])
+                        ModuleName = fields[0],
+                        Choose = Convert.ToBoolean(fields[1]),
+                        Read = Convert.ToBoolean(fields[2]),
+                        New = Convert.ToBoolean(fields[3]),
+                        Edit = Convert.ToBoolean(fields[4]),
+                        Delete = Convert.ToBoolean(fields[5]),
+                        Auswertung = Convert.ToBoolean(fields[6]),
+                        MandantFilter = Convert.ToBoolean(fields[7]),
+                        MandantSave = Convert.ToBoolean(fields[8]),
+                        StandortFilter = Convert.ToBoolean(fields[9]),
+                        ExtendedRights = Convert.ToBoolean(fields[10]),
+                        Approve = Convert.ToBoolean(fields[11])
                     };
-                    return m;
                 }
             }
             return null;
