@@ -8,7 +8,7 @@ namespace Common.Constants
     public static class BarcodeTyp 
     {
         /// <summary>
-        /// Dictionary mit allen im LargeList verfügbaren Barcode Typen. 
+        /// Dictionary mit allen in List & Label verfügbaren Barcode Typen. 
         /// Key: Enum der Barcodes
         /// Value: Bezeichnung, die der Schnittstelle übergeben wird für den jeweiligen Barcode
         /// </summary>

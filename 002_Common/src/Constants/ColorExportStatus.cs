@@ -16,7 +16,7 @@ namespace Common.Constants
             // them only at build time.
             SelectionCorrectionFactor = -0.07f;
 
-            ExpoprtierColor = Color.Green;
+            ExportiertColor = Color.Green;
             WarnungColor = Color.Yellow;
             FehlerColor = Color.Red;
             BereitsExportiertColor = Color.GreenYellow;
@@ -29,10 +29,10 @@ namespace Common.Constants
             {
                 {EnumExportStatus.Exportiert, new DataGridViewCellStyle(ColorHelper.DefaultStyle)
                     {
-                        ForeColor = ColorHelper.GetForeColor(ExpoprtierColor),
-                        BackColor = ExpoprtierColor,
-                        SelectionBackColor = ColorHelper.ChangeColorBrightness(ExpoprtierColor, SelectionCorrectionFactor),
-                        SelectionForeColor = ColorHelper.GetForeColor(ExpoprtierColor)
+                        ForeColor = ColorHelper.GetForeColor(ExportiertColor),
+                        BackColor = ExportiertColor,
+                        SelectionBackColor = ColorHelper.ChangeColorBrightness(ExportiertColor, SelectionCorrectionFactor),
+                        SelectionForeColor = ColorHelper.GetForeColor(ExportiertColor)
                 }},
                 {EnumExportStatus.Warnung, new DataGridViewCellStyle(ColorHelper.DefaultStyle)
                     {
@@ -71,7 +71,7 @@ namespace Common.Constants
         }
 
         private static float SelectionCorrectionFactor;
-        private static Color ExpoprtierColor;
+        private static Color ExportiertColor;
         private static Color WarnungColor;
         private static Color FehlerColor;
         private static Color BereitsExportiertColor;

@@ -104,15 +104,15 @@ namespace Common.Constants
             int g = 0;
             int b = 0;
 
-            a += (int)Color1.A * Count1;
-            r += (int)Color1.R * Count1;
-            g += (int)Color1.G * Count1;
-            b += (int)Color1.B * Count1;
+            a += Color1.A * Count1;
+            r += Color1.R * Count1;
+            g += Color1.G * Count1;
+            b += Color1.B * Count1;
 
-            a += (int)Color2.A * Count2;
-            r += (int)Color2.R * Count2;
-            g += (int)Color2.G * Count2;
-            b += (int)Color2.B * Count2;
+            a += Color2.A * Count2;
+            r += Color2.R * Count2;
+            g += Color2.G * Count2;
+            b += Color2.B * Count2;
 
             // The total is at least 1, so zero for both counts gives transparent black instead of
             // dividing by zero. Red ×3 with Blue ×1 gives R = 765/4 = 191 and B = 255/4 = 63.

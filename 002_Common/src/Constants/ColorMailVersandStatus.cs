@@ -17,7 +17,7 @@ namespace Common.Constants
         // factor with which to increase or decrease the lightness of a color
         private static float SelectionCorrectionFactor = -0.07f;      
 
-        private static Color SucessColor = Color.Green;
+        private static Color SuccessColor = Color.Green;
         private static Color WarnungColor = Color.Yellow;
         private static Color FehlerColor = Color.Red;
         private static Color AllrightColor = Color.GreenYellow;
@@ -56,10 +56,10 @@ namespace Common.Constants
                 },
                 [EnumRechnungEmailVersandstatus.VersandErfolgreich] = new DataGridViewCellStyle(ColorHelper.DefaultStyle)
                 {
-                    ForeColor = ColorHelper.GetForeColor(SucessColor),
-                    BackColor = SucessColor,
-                    SelectionBackColor = ColorHelper.ChangeColorBrightness(SucessColor, SelectionCorrectionFactor),
-                    SelectionForeColor = ColorHelper.GetForeColor(SucessColor)
+                    ForeColor = ColorHelper.GetForeColor(SuccessColor),
+                    BackColor = SuccessColor,
+                    SelectionBackColor = ColorHelper.ChangeColorBrightness(SuccessColor, SelectionCorrectionFactor),
+                    SelectionForeColor = ColorHelper.GetForeColor(SuccessColor)
                 },
                 [EnumRechnungEmailVersandstatus.VersandFehlgeschlagen] = new DataGridViewCellStyle(ColorHelper.DefaultStyle)
                 {
@@ -84,10 +84,10 @@ namespace Common.Constants
                 },
                 [EnumRechnungEmailVersandstatus.ManuellerVersand] = new DataGridViewCellStyle(ColorHelper.DefaultStyle)
                 {
-                    ForeColor = ColorHelper.GetForeColor(SucessColor),
-                    BackColor = SucessColor,
-                    SelectionBackColor = ColorHelper.ChangeColorBrightness(SucessColor, SelectionCorrectionFactor),
-                    SelectionForeColor = ColorHelper.GetForeColor(SucessColor)
+                    ForeColor = ColorHelper.GetForeColor(SuccessColor),
+                    BackColor = SuccessColor,
+                    SelectionBackColor = ColorHelper.ChangeColorBrightness(SuccessColor, SelectionCorrectionFactor),
+                    SelectionForeColor = ColorHelper.GetForeColor(SuccessColor)
                 }
             };
         }

@@ -20,7 +20,7 @@ namespace Common.Constants
 
         public void New()
         {
-            insTemp.cmd = 1;
+            insTemp.cmd = (int)enCmd.New;
         }
     }
 }

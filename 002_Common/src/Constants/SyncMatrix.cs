@@ -4,7 +4,7 @@ namespace Common.Constants
     {
         public enSyncFlagg Transfer (enSyncFlagg IstZustand, enSyncFlagg SollZustand)
         {
-            enSyncFlagg res = new enSyncFlagg(); 
+            enSyncFlagg res = enSyncFlagg.None; 
             switch (IstZustand)
             {
 

@@ -74,9 +74,9 @@ namespace Common.Constants
             var valid = IsFilenameValid(input, out var invalidCharsFound);
             if (!valid)
             {
-                var friendlChars = GetUserfriendlyChars(invalidCharsFound);
+                var friendlyChars = GetUserfriendlyChars(invalidCharsFound);
                 infoText = "Folgende Zeichen dürfen im Dateinamen nicht verwendet werden: " + Environment.NewLine +
-                           string.Join(", ", friendlChars);
+                           string.Join(", ", friendlyChars);
             }
 
             return valid;

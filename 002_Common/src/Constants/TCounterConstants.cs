@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common.Supervisor.Constants;
 
 namespace Common.Constants
 {
@@ -20,13 +21,13 @@ namespace Common.Constants
             // Stays null unless the loop finds a match, so callers must handle a missing pair.
             CounterDefinition returnValue = null;
 
-            foreach (var COUNTER in GetCounterDefinitions())
+            foreach (var definition in GetCounterDefinitions())
             {
                 // The same counter kind (for example Rechnungzaehler) appears in several modules,
                 // so both keys are needed to pick one.
-                if (COUNTER.displayModul == Module && COUNTER.displayCounter == Counter)
+                if (definition.displayModul == Module && definition.displayCounter == Counter)
                 {
-                    returnValue = COUNTER;
+                    returnValue = definition;
                     break;
                 }
             }
@@ -49,7 +50,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Rechnungzaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -65,7 +66,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Gutschriftzaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -80,7 +81,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Stornozaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -95,7 +96,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Barrechnungzaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)0 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -110,7 +111,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Bargutschriftzaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 1 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -125,7 +126,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Barstornozaehler,
                 tableName = EnumCounterTableName.Rechnung,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)2 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -141,7 +142,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Rechnungzaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -156,7 +157,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Gutschriftzaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -170,7 +171,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Stornozaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 0 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -184,7 +185,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Barrechnungzaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)0 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -198,7 +199,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Bargutschriftzaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)1 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -212,7 +213,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Barstornozaehler,
                 tableName = EnumCounterTableName.RechnungIntern,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)2 }, { EnumCounterColumnName.IsEingang, (int)0 }, { EnumCounterColumnName.IsBar, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, { EnumCounterColumnName.IsEingang, 0 }, { EnumCounterColumnName.IsBar, 1 } },
                 hasDateCounter = true,
                 hasPrefix = true,
                 hasMandantuebergreifend = false,
@@ -243,7 +244,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Zaehler,
                 tableName = EnumCounterTableName.EntAuftrag,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.WiegeTyp, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.WiegeTyp, 1 } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = true
@@ -257,7 +258,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Barzaehler,
                 tableName = EnumCounterTableName.EntAuftrag,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.WiegeTyp, (int)0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.WiegeTyp, 0 } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = true
@@ -301,7 +302,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Rechnungzaehler,
                 tableName = EnumCounterTableName.RechnungEingang,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)0 }, { EnumCounterColumnName.IsEingang, (int) 1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 0 }, { EnumCounterColumnName.IsEingang, 1 } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = false
@@ -315,7 +316,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Gutschriftzaehler,
                 tableName = EnumCounterTableName.RechnungEingang,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 1 }, { EnumCounterColumnName.IsEingang, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 1 }, { EnumCounterColumnName.IsEingang, 1 } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = false
@@ -328,7 +329,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Stornozaehler,
                 tableName = EnumCounterTableName.RechnungEingang,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 2 }, {EnumCounterColumnName.IsEingang, (int)1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, 2 }, {EnumCounterColumnName.IsEingang, 1 } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = false
@@ -343,7 +344,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Vertragzaehler,
                 tableName = EnumCounterTableName.Vertrag,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 2 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)EnumVertragTyp.Vertrag } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = true
@@ -357,7 +358,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Angebotzaehler,
                 tableName = EnumCounterTableName.Vertrag,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 1 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)EnumVertragTyp.Angebot } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = true
@@ -371,7 +372,7 @@ namespace Common.Constants
                 displayCounter = EnumCounterDefinition.Anfragezaehler,
                 tableName = EnumCounterTableName.Vertrag,
                 columnName = EnumCounterColumnName.CountValue,
-                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int) 0 } },
+                conditions = new Dictionary<EnumCounterColumnName, object>() { { EnumCounterColumnName.Typ, (int)EnumVertragTyp.Anfrage } },
                 hasDateCounter = true,
                 hasPrefix = false,
                 hasMandantuebergreifend = true
