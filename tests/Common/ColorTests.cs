@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C11: status cell styles, palettes, runstate and control colours, ColorHelper (needs an X display).</summary>
+    /// <summary>Status cell styles, palettes, runstate and control colours, ColorHelper (needs an X display).</summary>
     public class ColorTests
     {
         private static void AssertStyle(DataGridViewCellStyle style, Color back, Color fore, Color? selectionFore = null)
@@ -40,7 +40,7 @@ namespace Tests
         [Fact]
         public void Palettes_RunstateControlGroupedColours_AndHelpers()
         {
-            // Fault mended: the palette's first colour is the background (Transparent/Black for "Andere").
+            // The palette's first colour is the background (Transparent/Black for "Andere").
             Assert.Equal(Color.Red, ColorAuftrag.GetBackColor(1));
             Assert.Equal(Color.White, ColorAuftrag.GetForeColor(1));
             Assert.Equal(Color.Transparent, ColorAuftrag.GetBackColor(99));

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C8 module mapping and text forms, C12 counter definitions, C13 system-parameter check.</summary>
+    /// <summary>Module mapping and text forms, counter definitions, system-parameter check.</summary>
     public class ConstantsTests
     {
         [Fact]
@@ -16,7 +16,7 @@ namespace Tests
             Assert.Equal("TErzAuftrag", TTableModuleMapper.GetInternalModuleName("AUFTRAG"));
             Assert.Equal(TTableModuleMapper.SYSTEM_TABLE, TTableModuleMapper.GetTableName("TGibtEsNicht"));
             Assert.Equal(TTableModuleMapper.SYSTEM_MODULE, TTableModuleMapper.GetInternalModuleName("GibtEsNicht"));
-            // Fault mended: the reverse case for the e-mail log table sat under "emaillog" and named "TEmailLogRoot".
+            // The e-mail log table maps back to its own module, not to "TEmailLogRoot".
             Assert.Equal("TEmailLog", TTableModuleMapper.GetInternalModuleName(TTableModuleMapper.GetTableName("TEmailLog")));
 
             TBaseModule module = TBaseModule.FromString(new TBaseModule("TAnalyse").ToString());
@@ -58,7 +58,7 @@ namespace Tests
         [Fact]
         public void SystemParameter_IsValidInput_ChecksValueAndExplains()
         {
-            // Fault mended: IntBetween refused its own upper bound although the message names it.
+            // IntBetween accepts its own upper bound, as the message names it.
             Assert.True(EnumSystemparameter.HofApp2NeuesteAuftraegeAnzahl.IsValidInput("1000", out string info));
             Assert.False(EnumSystemparameter.HofApp2NeuesteAuftraegeAnzahl.IsValidInput("1001", out info));
             Assert.Equal("Der Eingabewert muss einer ganzen Zahl zwischen 0 und 1000 entsprechen.", info);

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C14: DATEV/HTTP helpers on real replies from a small HTTP listener on 127.0.0.1.</summary>
+    /// <summary>DATEV/HTTP helpers on real replies from a small HTTP listener on 127.0.0.1.</summary>
     public class DatevHttpTests
     {
         private const string ErrorBody = "{\"error\":\"invalid_request\",\"error_description\":\"Datei fehlt: Rechnung-ä.pdf\",\"request_id\":\"req-7\"}";

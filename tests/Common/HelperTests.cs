@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C15: small helpers.</summary>
+    /// <summary>Small helpers.</summary>
     public class HelperTests
     {
         [Fact]

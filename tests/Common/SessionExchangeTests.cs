@@ -67,7 +67,7 @@ namespace Tests.Common
             Assert.Equal(new DateTime(2029, 6, 30), auth.LicenceInfo["TFibu"].Item3);
             Assert.True(auth.PermissionInfo["TFibu"].Edit);
             Assert.False(auth.PermissionInfo["TFibu"].New);
-            Assert.True(auth.IsFibuSystem((EnFibuInterfaces)2));
+            Assert.True(auth.IsFibuSystem(EnFibuInterfaces.Diamant));
 
             // Binding again sends the relation a second time; the server keeps its own.
             set.Tables["Position"].Rows.Add(13L, 2L, 1.0);

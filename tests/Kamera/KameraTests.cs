@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C9: snapshots from the device stand-in, written to a file and the archive table.</summary>
+    /// <summary>Snapshots from the device stand-in, written to a file and the archive table.</summary>
     [Collection("KameraManager")]
     public class KameraTests
     {

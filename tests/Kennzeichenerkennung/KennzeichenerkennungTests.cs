@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>C10: plate readers against the device stand-in, their URL check and "debug".</summary>
+    /// <summary>Plate readers against the device stand-in, their URL check and "debug".</summary>
     [Collection("KameraManager")]
     public class KennzeichenerkennungTests
     {

@@ -9,13 +9,11 @@ namespace AltSerialize
 {
     public class AltSerializer
     {
-        private readonly Stream stream;
         private readonly BinaryWriter writer;
         private readonly BinaryReader reader;
 
         public AltSerializer(Stream stream)
         {
-            this.stream = stream;
             this.writer = new BinaryWriter(stream, Encoding.UTF8, true);
             this.reader = new BinaryReader(stream, Encoding.UTF8, true);
         }
