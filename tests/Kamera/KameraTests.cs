@@ -65,7 +65,10 @@ namespace Tests
                 string day = DateTime.Now.ToString("yyyyMMdd");
                 foreach (string file in new[] { "A_" + day + "_Http.jpg", "A_" + day + "_Mobotix.jpg", "B_" + day + "_Http.jpg", "B_" + day + "_Mobotix.jpg" })
                     using (Image image = Image.FromFile(Path.Combine(dir, file)))
+                    {
                         Assert.True(image.Width > 0);
+                        Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
+                    }
             }
             Directory.Delete(dir, true);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.IO;
 using System.Net;
 using System.Drawing;
 using DavidUtil;
@@ -51,15 +52,27 @@ namespace CommonFramework.Kamera
                 string auth = Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(Benutzer + ":" + Passwort));
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
-            // The image is scaled down to about 256 KB. A response that is not an image makes the
-            // Bitmap constructor throw. The response and the unscaled photo are released here; an
-            // image that needs no scaling is copied, as it must not outlive its stream.
+            // The image is scaled down to about 256 KB as JPEG. A response that is not an image makes
+            // the Bitmap constructor throw. The response is read into memory and released here, so
+            // the photo keeps the format the camera sent.
+            MemoryStream buffer = new MemoryStream();
             using (WebResponse response = request.GetResponse())
-            using (Bitmap photo = new Bitmap(response.GetResponseStream()))
+                response.GetResponseStream().CopyTo(buffer);
+            buffer.Position = 0;
+            Bitmap photo = new Bitmap(buffer);
+            Image scaled = TImageHelper.ScaleDownToKb(photo, 256);
+            if (scaled != photo)
             {
-                Image scaled = TImageHelper.ScaleDownToKb(photo, 256);
-                return new KameraOutputData(scaled == photo ? new Bitmap(photo) : (Bitmap)scaled);
+                // The smaller photo is encoded again in the camera's format, and the two bitmaps are
+                // released.
+                buffer = new MemoryStream();
+                scaled.Save(buffer, photo.RawFormat);
+                buffer.Position = 0;
+                scaled.Dispose();
+                photo.Dispose();
+                photo = new Bitmap(buffer);
             }
+            return new KameraOutputData(photo);
         }
 
     }

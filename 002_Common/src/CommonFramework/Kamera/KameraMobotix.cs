@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.IO;
 using System.Net;
 using System.Drawing;
 using DavidUtil;
@@ -48,11 +49,13 @@ namespace CommonFramework.Kamera
                 string auth = Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(Benutzer + ":" + Passwort));
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
-            // No scaling is done here, so large camera images are stored at full size. The photo is
-            // copied, so the response can be released here.
+            // No scaling is done here, so large camera images are stored at full size. The response
+            // is read into memory and released here, so the photo keeps the format the camera sent.
+            MemoryStream buffer = new MemoryStream();
             using (WebResponse response = request.GetResponse())
-            using (Bitmap photo = new Bitmap(response.GetResponseStream()))
-                return new KameraOutputData(new Bitmap(photo));
+                response.GetResponseStream().CopyTo(buffer);
+            buffer.Position = 0;
+            return new KameraOutputData(new Bitmap(buffer));
         }
     }
 }
