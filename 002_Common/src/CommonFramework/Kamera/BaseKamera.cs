@@ -1,5 +1,8 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Xml;
 
 namespace CommonFramework.Kamera
@@ -46,6 +49,19 @@ namespace CommonFramework.Kamera
                 return node.InnerText;
 
             return string.Empty;
+        }
+
+        /// <summary>
+        /// Reads the response into memory and releases it, so the photo keeps the format the camera
+        /// sent. A response that is not an image makes the Bitmap constructor throw.
+        /// </summary>
+        protected static Bitmap ReadPhoto(WebRequest request)
+        {
+            MemoryStream buffer = new MemoryStream();
+            using (WebResponse response = request.GetResponse())
+                response.GetResponseStream().CopyTo(buffer);
+            buffer.Position = 0;
+            return new Bitmap(buffer);
         }
 
         #endregion

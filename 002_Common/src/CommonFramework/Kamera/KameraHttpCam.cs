@@ -52,20 +52,14 @@ namespace CommonFramework.Kamera
                 string auth = Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(Benutzer + ":" + Passwort));
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
-            // The image is scaled down to about 256 KB as JPEG. A response that is not an image makes
-            // the Bitmap constructor throw. The response is read into memory and released here, so
-            // the photo keeps the format the camera sent.
-            MemoryStream buffer = new MemoryStream();
-            using (WebResponse response = request.GetResponse())
-                response.GetResponseStream().CopyTo(buffer);
-            buffer.Position = 0;
-            Bitmap photo = new Bitmap(buffer);
+            // The image is scaled down to about 256 KB as JPEG.
+            Bitmap photo = ReadPhoto(request);
             Image scaled = TImageHelper.ScaleDownToKb(photo, 256);
             if (scaled != photo)
             {
                 // The smaller photo is encoded again in the camera's format, and the two bitmaps are
                 // released.
-                buffer = new MemoryStream();
+                MemoryStream buffer = new MemoryStream();
                 scaled.Save(buffer, photo.RawFormat);
                 buffer.Position = 0;
                 scaled.Dispose();

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.IO;
 using System.Net;
 using System.Drawing;
 using DavidUtil;
@@ -49,13 +48,8 @@ namespace CommonFramework.Kamera
                 string auth = Convert.ToBase64String(Encoding.GetEncoding("ISO-8859-1").GetBytes(Benutzer + ":" + Passwort));
                 request.Headers.Add("Authorization", "Basic " + auth);
             }
-            // No scaling is done here, so large camera images are stored at full size. The response
-            // is read into memory and released here, so the photo keeps the format the camera sent.
-            MemoryStream buffer = new MemoryStream();
-            using (WebResponse response = request.GetResponse())
-                response.GetResponseStream().CopyTo(buffer);
-            buffer.Position = 0;
-            return new KameraOutputData(new Bitmap(buffer));
+            // No scaling is done here, so large camera images are stored at full size.
+            return new KameraOutputData(ReadPhoto(request));
         }
     }
 }
